@@ -1,0 +1,9 @@
+namespace Torratia
+{
+    public enum CompareAndUpdateResultType
+    {
+        RecordNotExist,
+        RecordUpdated,
+        RecordWasDeleted
+    }
+}

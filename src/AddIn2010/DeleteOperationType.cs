@@ -1,0 +1,9 @@
+namespace Torratia
+{
+    public enum DeleteOperationType
+    {
+        AllInOutlook,
+        DeletedInCRM,
+        AllInCRM
+    }
+}

@@ -1,0 +1,8 @@
+namespace Torratia
+{
+    public enum EmailTypeEnum
+    {
+        SendEmailType,
+        ReceiveEmailType
+    }
+}

@@ -1,0 +1,18 @@
+namespace Torratia
+{
+    public enum EntityType
+    {
+        AccountEntityType,
+        BugEntityType,
+        CaseEntityType,
+        ContactEntityType,
+        LeadEntityType,
+        OpportunityEntityType,
+        ProjectEntityType,
+        ProjectTaskEntityType,
+        TargetEntityType,
+        TaskEntityType,
+        UserEntityType,
+        UnknownEntityType
+    }
+}

@@ -1,0 +1,38 @@
+namespace Torratia
+{
+    public enum ModuleType
+    {
+        accounts,
+        Accounts,
+        bugs,
+        Bugs,
+        cases,
+        Cases,
+        contacts,
+        Contacts,
+        Documents,
+        documents,
+        emails,
+        Emails,
+        emailAddresses,
+        EmailAddresses,
+        leads,
+        Leads,
+        Meetings,
+        opportunities,
+        Opportunities,
+        project,
+        Project,
+        ProjectTask,
+        notes,
+        Notes,
+        tasks,
+        Tasks,
+        users,
+        Users,
+        project_task,
+        projecttask,
+        Unkown,
+        Quotes
+    }
+}

@@ -1,0 +1,94 @@
+using System;
+using System.Windows.Forms;
+using System.Linq;
+
+namespace Torratia.CustomControl
+{
+    public class DropDownNode : TreeNode
+    {
+        private ComboBox _comboBox = new ComboBox();
+        public ComboBox ComboBox
+        {
+            get
+            {
+                _comboBox.DropDownStyle = ComboBoxStyle.DropDownList;
+                return _comboBox;
+            }
+            set
+            {
+                _comboBox = value;
+                _comboBox.DropDownStyle = ComboBoxStyle.DropDownList;
+            }
+        }
+
+        public DropDownNode(TreeView parentView, string name)
+        {
+            string nodeName = ResolveName(name, parentView);
+
+            Name = nodeName;
+            Text = nodeName;
+            ImageIndex = 2;
+            SelectedImageIndex = 2;
+            Checked = true;
+
+            parentView.Nodes.Add(this);
+
+            SetComboBox();
+        }
+
+        private string ResolveName(string name, TreeView parentView)
+        {
+            if (parentView.Nodes.ContainsKey(name))
+            {
+                string[] temp = name.Split('.');
+                string prefix = temp[0], prefixNumberStr = string.Empty;
+                int prefixNumber = 0;
+
+                // Find the number if exists
+                for (int i = prefix.Length - 1; i >= 0; i--)
+                {
+                    char charValue = prefix[i];
+                    if (!char.IsNumber(charValue))
+                    {
+                        break;
+                    }
+                    prefixNumberStr += charValue.ToString();
+                }
+
+                prefixNumberStr = !string.IsNullOrEmpty(prefixNumberStr) ? new string(prefixNumberStr.Reverse().ToArray()) : prefixNumberStr;                
+
+                if (int.TryParse(prefixNumberStr, out prefixNumber))
+                {
+                    // Increase prefix Number by 1       
+                    prefixNumber++;
+                    name = prefix.Substring(0, prefix.Length - prefixNumberStr.Length) + prefixNumber.ToString() + "." + temp[1];
+
+                    return ResolveName(name, parentView);
+                }
+
+                return ResolveName(prefix + "1." + temp[1], parentView);
+            }
+            return name;
+        }
+
+        private void SetComboBox()
+        {
+            int comboBoxWidth;
+
+            if (TreeView != null)
+            {
+                comboBoxWidth = (int)Math.Floor( (double)(TreeView.Bounds.Width / 2.2) );                
+
+                TreeView.Controls.Add(_comboBox);
+                _comboBox.SetBounds(TreeView.Bounds.Width - comboBoxWidth - 4, Bounds.Y, comboBoxWidth, Bounds.Height);
+                _comboBox.Show();
+                
+                TreeView.Resize += (s, e) =>
+                {
+                    _comboBox.SetBounds(TreeView.Bounds.Width - comboBoxWidth - 4, Bounds.Y, comboBoxWidth, Bounds.Height);
+                    _comboBox.Refresh();
+                };
+            }
+        }
+    }
+}
