@@ -617,7 +617,7 @@ namespace Torratia
         {
             try
             {
-                string fileName = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\ACMARK\dm.data";
+                string fileName = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\RENROLIA", "dm.data");
                 if (File.Exists(fileName))
                 {
                     string[] deletedMeetings = File.ReadAllLines(fileName);

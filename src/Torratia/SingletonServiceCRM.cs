@@ -174,7 +174,7 @@ namespace Torratia
 
 						if (!string.IsNullOrEmpty(Properties.Settings.Default.tbProxyUserName) && !string.IsNullOrEmpty(Properties.Settings.Default.tbProxyPwd))
 						{
-							wp.Credentials = new System.Net.NetworkCredential(Properties.Settings.Default.tbProxyUserName, Helper.Decrypt(Properties.Settings.Default.tbProxyPwd, "pXCsa56Cd"));
+							wp.Credentials = new System.Net.NetworkCredential(Properties.Settings.Default.tbProxyUserName, Helper.Decrypt(Properties.Settings.Default.tbProxyPwd, "PROXY_PASSWORD_KEY_PLACEHOLDER"));
 						}
 						else
 						{

@@ -455,7 +455,7 @@ namespace Torratia
                 #region Set user relationship
                 if (crmId.Equals(Guid.Empty))
                 {
-                    CreateCrmRelationBetweenContactAndUser(setContactResult.id, new string[] { Properties.Settings.Default.SugarUserID });
+                    Helper.CreateCrmRelationBetweenContactAndUser(setContactResult.id, new string[] { Properties.Settings.Default.SugarUserID });
                 }
                 #endregion
                 
@@ -477,7 +477,7 @@ namespace Torratia
 
                         string crmAccountId = GetCrmAccountByName(contact.CompanyName);
 
-                        get_entry_result_version2 accounts = GetCrmContactRelationToAccounts(setContactResult.id);
+                        get_entry_result_version2 accounts = Helper.GetCrmContactRelationToAccounts(setContactResult.id);
                         if (accounts != null)
                         {
                             for (int i = 0; i < accounts.entry_list.Length; i++)
@@ -888,7 +888,7 @@ namespace Torratia
                     }
                     #endregion
 
-                    get_entry_result_version2 relationResult = GetCrmContactRelationToAccounts(crmId);
+                    get_entry_result_version2 relationResult = Helper.GetCrmContactRelationToAccounts(crmId);
                     if (relationResult != null && relationResult.entry_list.Length > 0)
                     {
                         Item.CompanyName = Helper.Get_value_by_name(relationResult.entry_list[0].name_value_list, "name");
@@ -1402,65 +1402,7 @@ namespace Torratia
         }
         #endregion
 
-        #region Get relationships
-
-        private get_entry_result_version2 GetCrmContactRelationToAccounts(string crmContactId)
-        {
-            if (string.IsNullOrEmpty(crmContactId))
-            {
-                throw new ArgumentNullException();
-            }
-
-            string[] selectFields = { "id", "name" };
-            link_name_to_fields_array[] linkNameToFields = { };
-
-            try
-            {
-                return SingletonServiceCRM.Instance.GetRelationships(Properties.Settings.Default.SugarSessionID,
-                    ModuleType.Contacts.ToString(), crmContactId, ModuleType.accounts.ToString(),"",
-                    selectFields, linkNameToFields, 0, "");
-            }
-            catch (Exception exc)
-            {
-                Log.Error(string.Format("Error by getting crm account relations to crm contact with id {0}.", crmContactId), exc);
-                throw exc;
-            }
-        }
-
-        #endregion
-
         #region Create relationships
-
-        /// <summary>
-        /// Create CRM relation between contact and user.
-        /// </summary>
-        private void CreateCrmRelationBetweenContactAndUser(string crmContactId, string[] crmUserIds)
-        {
-            #region Precondition
-            if (string.IsNullOrEmpty(crmContactId) || crmUserIds == null)
-            {
-                throw new ArgumentNullException();
-            }
-            #endregion
-
-            // Set user contact relation.
-            try
-            {
-                SingletonServiceCRM.Instance.SetRelationship(
-                    Properties.Settings.Default.SugarSessionID,
-                    ModuleType.Contacts.ToString(),
-                    crmContactId,
-                    "user_sync",
-                    crmUserIds,
-                    null, 0);
-            }
-            catch (Exception e)
-            {
-                Log.Error(string.Format("Error by setting relation between contact id {0} and user id's {1}.",
-                    crmContactId, crmUserIds.DumpToString("crmUserIds")), e);
-                throw e;
-            }
-        }
 
         private string CreateCrmAccountFromContact(ContactItem contact)
         {

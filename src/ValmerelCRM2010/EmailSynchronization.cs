@@ -25,6 +25,13 @@ namespace Torratia
             InitializeSynchronizationStart();
         }
 
+        /// <summary>
+        /// E-mails are synchronised from the folders of the settings; the default folder is the inbox.
+        /// </summary>
+        protected override Folder GetFolder()
+        {
+            return ThisAddIn.application.Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox) as Folder;
+        }
 
 
         /// <summary>
@@ -69,7 +76,7 @@ namespace Torratia
         /// </summary>
         public void SynchronizeSelectedEmails()
         {
-            IList<MailItem> emailList;
+            List<MailItem> emailList;
             Selection selection = null;
             try
             {
@@ -89,9 +96,9 @@ namespace Torratia
                     if (eMailItem is MailItem)
                     {
                         MailItem eMailItem1 = eMailItem as MailItem;
-                        if (((Settings)Properties.Settings.Default[Properties.Settings.Default.Profile + ".Settings"]).IsoEmailsStoreActive) // ISO9001 uses special email storage
+                        if (Properties.Settings.Default.IsoEmailsStoreActive) // ISO9001 uses special email storage
                         {
-                            if (SingletonServiceCRM.Instance.GetEntry(Properties.Settings.Default.SugarSessionID, ModuleType.Emails.ToString(), new string[] { eMailItem1.EntryID }, new string[] { "id" }).entry_list.Length <= 0)
+                            if (SingletonServiceCRM.Instance.GetEntry(Properties.Settings.Default.SugarSessionID, ModuleType.Emails.ToString(), eMailItem1.EntryID, new string[] { "id" }, null, false).entry_list.Length <= 0)
                             {
                                 emailList.Add(eMailItem1);
                             }
@@ -473,7 +480,7 @@ namespace Torratia
                     mailItem.UserProperties["CRMID"].Value = crmMailId;
 
                     UserProperty syncProperty = mailItem.UserProperties.Find("SYNC");
-                    var categoryName = Localization.Instance.GetText("lblCategorySyncName");
+                    var categoryName = StatusProvider.Instance.GetLocalizedStatusText("lblCategorySyncName");
                     if (ThisAddIn.application.Session.Categories[categoryName] == null)
                     {
                         ThisAddIn.application.Session.Categories.Add(categoryName, OlCategoryColor.olCategoryColorGreen);

@@ -944,26 +944,6 @@ namespace Torratia
             }
         }
 
-        private static void GetMailRecipientsAddresses(Microsoft.Office.Interop.Outlook.MailItem mailItem, ref StringBuilder toAddr, ref StringBuilder ccAddr)
-        {
-            foreach (Microsoft.Office.Interop.Outlook.Recipient recip in mailItem.Recipients)
-            {
-                if (recip.Type == (int) Microsoft.Office.Interop.Outlook.OlMailRecipientType.olTo
-                    && !string.IsNullOrEmpty(recip.Address))
-                    toAddr.Append(recip.Address + ",");
-
-                if (recip.Type == (int) Microsoft.Office.Interop.Outlook.OlMailRecipientType.olCC
-                    && !string.IsNullOrEmpty(recip.Address))
-                    ccAddr.Append(recip.Address + ",");
-            }
-
-            if (toAddr.ToString().EndsWith(","))
-                toAddr.Remove(toAddr.Length - 1, 1);
-
-            if (ccAddr.ToString().EndsWith(","))
-                ccAddr.Remove(ccAddr.Length - 1, 1);
-        }
-
         private static bool SetRelationsForEmail(Microsoft.Office.Interop.Outlook.MailItem exportEmail, string emailID,
             string moduleName, string syncContactIds, bool createRelationOnAccount)
         {

@@ -16,7 +16,6 @@ using System.Collections.Concurrent;
 using System.Text;
 using Torratia.Properties;
 using Newtonsoft.Json;
-using Torratia.com.sugarcrm_addons.Model;
 using System.Diagnostics;
 using RestSharp;
 using Newtonsoft.Json.Converters;

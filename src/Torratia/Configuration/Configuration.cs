@@ -10,9 +10,7 @@ namespace Torratia
     using System.Threading;
     using System.Windows.Forms;
     using System.Web.UI;
-    using Torratia.Finders;
     using Outlook = Microsoft.Office.Interop.Outlook;
-    using Torratia.Sugar_Classes;
 
     public partial class Configuration : Form
     {
@@ -54,7 +52,7 @@ namespace Torratia
                     // Set up the credentials for the proxy if the username and password are not empty
                     if(!string.IsNullOrEmpty(Settings.Default.tbProxyUserName) && !string.IsNullOrEmpty(Settings.Default.tbProxyPwd))
                     {
-                        proxy.Credentials = new System.Net.NetworkCredential(Settings.Default.tbProxyUserName, Helper.Decrypt(Settings.Default.tbProxyPwd, "PROXY_PASSWORD_KEY"));
+                        proxy.Credentials = new System.Net.NetworkCredential(Settings.Default.tbProxyUserName, Helper.Decrypt(Settings.Default.tbProxyPwd, "PROXY_PASSWORD_KEY_PLACEHOLDER"));
                     }
                     else
                     {
@@ -200,7 +198,7 @@ namespace Torratia
                     // Set up the credentials for the proxy if the username and password are not empty
                     if (!String.IsNullOrEmpty(Settings.Default.tbProxyUserName) && !String.IsNullOrEmpty(Settings.Default.tbProxyPwd))
                     {
-                        proxy.Credentials = new System.Net.NetworkCredential(Settings.Default.tbProxyUserName, Helper.Decrypt(Settings.Default.tbProxyPwd, "PROXY_PASSWORD_KEY"));
+                        proxy.Credentials = new System.Net.NetworkCredential(Settings.Default.tbProxyUserName, Helper.Decrypt(Settings.Default.tbProxyPwd, "PROXY_PASSWORD_KEY_PLACEHOLDER"));
                     }
                     else
                     {

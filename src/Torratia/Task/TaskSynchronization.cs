@@ -56,8 +56,8 @@ namespace Torratia
 
             if (WinFormsResources.Default.rbTaskFrom)
             {
-                this.synchronizeOutlookFrom =  OlItemProperties.GUI.Default.dtPickerMeeting.Date;
-                this.synchronizeCrmFromUTC =  OlItemProperties.GUI.Default.dtPickerMeeting.Date.ToUniversalTime();
+                this.synchronizeOutlookFrom =  OlItemProperties.Settings.Default.TasksSynchronizateFrom.Date;
+                this.synchronizeCrmFromUTC =  OlItemProperties.Settings.Default.TasksSynchronizateFrom.Date.ToUniversalTime();
                 return;
             }
 
@@ -838,7 +838,7 @@ namespace Torratia
         {
             try
             {
-                var path = System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\" + "RENROLIA" + "\\" + "dt.data";
+                var path = System.IO.Path.Combine(System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\" + "RENROLIA", "dt.data");
                 if (System.IO.File.Exists(path))
                 {
                     var outlooks_tasks = System.IO.File.ReadAllLines(path);

@@ -18,9 +18,6 @@ using Microsoft.Win32;
 using log4net;
 
 using Torratia.Forms;
-using Torratia.GUI;
-using Torratia.Logger;
-using Torratia.Synchronization;
 using Office = Microsoft.Office.Core;
 using Exception = System.Exception;
 

@@ -427,7 +427,7 @@ namespace Torratia
                 Settings.Default.tbProxyPort = this.tbProxyPort.Text;
                 if (!string.IsNullOrEmpty(this.tbProxyPwd.Text))
                 {
-                    Settings.Default.tbProxyPwd = Helper.Encrypt(this.tbProxyPwd.Text, "PROXY_ENCRYPTION_KEY");
+                    Settings.Default.tbProxyPwd = Helper.Encrypt(this.tbProxyPwd.Text, "PROXY_PASSWORD_KEY_PLACEHOLDER");
                 }
                 else
                 {

@@ -1,5 +1,3 @@
-using ASCOP_2010.Extensions;
-using Torratia.GUI.Forms;
 using Microsoft.Win32;
 using RestSharp;
 using System;
