@@ -184,7 +184,7 @@ namespace Torratia
                 cbAllowEmails.Text = locRM.GetString("cbAutEmail", cul);
 
                 cbDebugMode.Text = locRM.GetString("cbDebugMode", cul);
-                lbPriririaSetting.Text = locRM.GetString("lbPriririaSetting", cul);
+                lbCoripoSetting.Text = locRM.GetString("lbPriririaSetting", cul);
             }
             catch (System.Exception ex)
             {
@@ -595,6 +595,27 @@ namespace Torratia
 
             GUI.Default.tbAutPerDays = result.ToString();
             tbAutPerDays.Text = result.ToString();
+        }
+
+        private void btnMeetingFolder_Click(object sender, EventArgs e)
+        {
+            MAPIFolder folder = (object)ThisAddIn.application.Session.PickFolder() as Folder;
+            if (folder != null)
+            {
+                if (folder.DefaultItemType == OlItemType.olAppointmentItem)
+                {
+                    tbMFolder.Text = folder.Name;
+                    GUI.Default.tbMFolderText = tbMFolder.Text;
+                    Torratia.Properties.Settings.Default.OLmeetingsEntryID = folder.EntryID;
+                    Torratia.Properties.Settings.Default.OLmeetingsStoreID = folder.StoreID;
+                    Torratia.Properties.Settings.Default.Save();
+                }
+                else
+                {
+                    MessageBox.Show(locRM.GetString("err_pick_Mfolder", cul), locRM.GetString("upozorneni_title", cul),
+                                                        MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                }
+            }
         }
 
         private void btnTasksFolder_Click(object sender, EventArgs e)

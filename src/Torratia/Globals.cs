@@ -13,6 +13,8 @@ namespace Torratia
 		{
 		}
 
+		private static ThisAddIn _ThisAddIn;
+
 		internal static ThisAddIn ThisAddIn
 		{
 			get { return _ThisAddIn; }

@@ -378,7 +378,7 @@ namespace Torratia
             }
 
             bool isConversationItem = true;
-            List<name_value> emailVals = EmailSynchronization.GetMailValues(mailItem, isConversationItem);
+            List<name_value> emailVals = EmailSynchronization.GetMailValues(mailItem, isConversationItem, null, null);
 
             if (SingletonServiceCRM.Instance.Connect())
             {
@@ -767,8 +767,8 @@ namespace Torratia
                                 relAccountRes.entry_list[0].name_value_list[0].value));
 
                             SingletonServiceCRM.Instance.SetEntry(Torratia.Properties.Settings.Default.SugarSessionID,
-                                module_name: ModuleType.Emails.ToString(),
-                                name_value_lists: nameValues.ToArray());
+                                moduleName: ModuleType.Emails.ToString(),
+                                nameValueArray: nameValues.ToArray());
                         }
 
                         if (relAccountRes.entry_list != null && relAccountRes.entry_list.Length != 0)
@@ -1321,7 +1321,7 @@ namespace Torratia
                     if (SingletonServiceCRM.Instance.Connect())
                     {
                         string moduleNameTrimmed = moduleName.TrimEnd(new char[] { 's' }).ToLower();
-                        var nameFields = SingletonServiceCRM.Instance.GetModuleFields(Torratia.Properties.Settings.Default.SugarSessionID, moduleName)
+                        var nameFields = SingletonServiceCRM.Instance.GetModuleFields(Torratia.Properties.Settings.Default.SugarSessionID, moduleName, new string[] { })
                             .module_fields.Where(x => x.name.Equals("name") || x.name.Equals(moduleNameTrimmed + "_name"))
                             .Select(x => x.name).OrderByDescending(x => x.Contains(moduleNameTrimmed)).FirstOrDefault();
 
@@ -2038,7 +2038,7 @@ namespace Torratia
             | System.Windows.Forms.AnchorStyles.Right)));
             this.attachmentTree.CheckBoxes = true;
             this.attachmentTree.FullRowSelect = true;
-            this.attachmentTree.ImageKey = "attach_email.jpg";
+            this.attachmentTree.ImageKey = "attach_email.png";
             this.attachmentTree.ImageList = this.emailsWinImgList;
             this.attachmentTree.Location = new System.Drawing.Point(6, 76);
             this.attachmentTree.Margin = new System.Windows.Forms.Padding(0);

@@ -200,6 +200,50 @@ namespace Torratia
             }
         }
 
+        /// <summary>
+        /// Hooks the new e-mails of the mail folders of the settings to IncomingMail; the Items stay referenced in items.
+        /// </summary>
+        private void InitializeEmailEvents()
+        {
+            items.Clear();
+            GetMailFolderItems(Properties.Settings.Default.MailsInputFolders, ref items);
+            GetMailFolderItems(Properties.Settings.Default.MailsOutputFolders, ref items);
+            foreach (Items folderItems in items)
+            {
+                folderItems.ItemAdd += IncomingMail;
+            }
+        }
+
+        private void SetCalendarFolderDeleteItemEvent()
+        {
+            if (calendarFolder != null)
+            {
+                calendarFolder.BeforeItemMove -= MeetingHelper.CalendarItem_Deleted;
+                calendarFolder.BeforeItemMove += MeetingHelper.CalendarItem_Deleted;
+            }
+        }
+
+        private void SetTaskFolderDeleteItemEvent()
+        {
+            if (tasksFolder != null)
+            {
+                tasksFolder.BeforeItemMove -= TaskHelper.TaskItem_Deleted;
+                tasksFolder.BeforeItemMove += TaskHelper.TaskItem_Deleted;
+            }
+        }
+
+        /// <summary>
+        /// Custom meeting ids are set on sending an appointment, when they are switched on.
+        /// </summary>
+        public static void SetAppointmentSendEvent()
+        {
+            application.ItemSend -= SendAppointmentHandler;
+            if (Properties.GUI.Default.cbMeetingCustomIds)
+            {
+                application.ItemSend += SendAppointmentHandler;
+            }
+        }
+
         private void SetCalendarEvents()
         {
             SetCalendarFolder();

@@ -276,6 +276,20 @@ namespace Torratia
             Settings.Default.TasksSynchronizateFrom = dtPickerTask.Value.Date;
         }
         /// <summary>
+        /// Hooks the new e-mails of a mail folder chosen in the configuration to IncomingMail.
+        /// </summary>
+        private void SetNewMailEvent(string entryId, string storeId)
+        {
+            Outlook.Folder folder = ThisAddIn.application.Session.GetFolderFromID(entryId, storeId) as Outlook.Folder;
+            if (folder != null)
+            {
+                Outlook.Items folderItems = folder.Items;
+                folderItems.ItemAdd += IncomingMail;
+                ThisAddIn.items.Add(folderItems);
+            }
+        }
+
+        /// <summary>
         /// New email has arrived event.
         /// </summary>
         /// <param name="Item"></param>

@@ -259,15 +259,15 @@ namespace Torratia
             SetBrowserComboBox();
 
             // Ostatní
-            if (Properties.Settings.Default.PriririaFrontEnd)
+            if (Properties.Settings.Default.CoripoFrontEnd)
             {
-                rbPririria.Checked = true;
+                rbCoripo.Checked = true;
                 rbSugar.Checked = false;
 lblUrlFront.Visible = true;
                 tbUrlFront.Visible = true;
             }
 else {
-                rbPririria.Checked = false;
+                rbCoripo.Checked = false;
                 rbSugar.Checked = true;
 lblUrlFront.Visible = false;
                 tbUrlFront.Visible = false;
@@ -496,7 +496,7 @@ lblUrlFront.Visible = false;
             Properties.Settings.Default.DebugMode = cbDebugMode.Checked;
 
             // Ostatní
-            Properties.Settings.Default.PriririaFrontEnd = rbPririria.Checked;
+            Properties.Settings.Default.CoripoFrontEnd = rbCoripo.Checked;
             Properties.Settings.Default.UseSHA = rbSHA.Checked;
 
             // Uložení konfigurace
