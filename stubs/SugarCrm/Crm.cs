@@ -93,6 +93,8 @@ namespace SugarCrmStandIn
         public string Label { get; set; }
 
         public bool Required { get; set; }
+
+        public IReadOnlyList<KeyValuePair<string, string>> Options { get; set; }
     }
 
     public sealed class ModuleInfo
@@ -303,7 +305,8 @@ namespace SugarCrmStandIn
                         Name = f,
                         Type = module.Column(f)?.SugarType ?? (f == "name" ? "name" : "varchar"),
                         Label = Label(f),
-                        Required = f == "id" || RequiredFields.Contains(module.Name + "." + f)
+                        Required = f == "id" || RequiredFields.Contains(module.Name + "." + f),
+                        Options = module.Column(f)?.Options ?? new KeyValuePair<string, string>[0]
                     })
                     .ToList();
                 var links = module.Links.Where(l => wanted == null || wanted.Contains(l.Name)).OrderBy(l => l.Name, StringComparer.Ordinal).ToList();

@@ -16,7 +16,8 @@ namespace SugarCrmStandIn
         Date,
         Int,
         Bool,
-        Decimal
+        Decimal,
+        Enum
     }
 
     public sealed class ColumnDef
@@ -30,6 +31,9 @@ namespace SugarCrmStandIn
         public string Name { get; }
 
         public ColumnKind Kind { get; }
+
+        /// <summary>An enum's options in SugarCRM's order: key (stored) and label (shown).</summary>
+        public IReadOnlyList<KeyValuePair<string, string>> Options { get; set; } = new KeyValuePair<string, string>[0];
 
         public string SqlType
         {
@@ -61,6 +65,7 @@ namespace SugarCrmStandIn
                     case ColumnKind.Int: return "int";
                     case ColumnKind.Bool: return "bool";
                     case ColumnKind.Decimal: return "currency";
+                    case ColumnKind.Enum: return "enum";
                     default: return "varchar";
                 }
             }
@@ -266,10 +271,18 @@ namespace SugarCrmStandIn
             Module("Notes", "notes", "Notes", false, null,
                 BaseColumns + " name:varchar file_mime_type:varchar filename:varchar parent_type:varchar parent_id:id "
                 + "contact_id:id portal_flag:bool embed_flag:bool");
-            Module("Documents", "documents", "Documents", false, new[] { "document_name" },
+            var documents = Module("Documents", "documents", "Documents", false, new[] { "document_name" },
                 BaseColumns + " document_name:varchar doc_id:varchar doc_type:varchar doc_url:varchar active_date:date exp_date:date "
-                + "category_id:varchar subcategory_id:varchar status_id:varchar document_revision_id:id related_doc_id:id "
+                + "category_id:enum subcategory_id:varchar status_id:varchar document_revision_id:id related_doc_id:id "
                 + "related_doc_rev_id:id is_template:bool template_type:varchar");
+            // SugarCRM's document_category_dom (en_us), keys as SugarCRM has them ("Knowledege Base" included).
+            documents.Column("category_id").Options = new[]
+            {
+                new KeyValuePair<string, string>(string.Empty, string.Empty),
+                new KeyValuePair<string, string>("Marketing", "Marketing"),
+                new KeyValuePair<string, string>("Knowledege Base", "Knowledge Base"),
+                new KeyValuePair<string, string>("Sales", "Sales")
+            };
             var revisions = Module("DocumentRevisions", "document_revisions", "Document Revisions", false, null,
                 "id:id change_log:varchar document_id:id doc_id:varchar doc_type:varchar doc_url:varchar date_entered:datetime "
                 + "created_by:id filename:varchar file_ext:varchar file_mime_type:varchar revision:varchar deleted:bool date_modified:datetime");
@@ -457,6 +470,7 @@ namespace SugarCrmStandIn
                 case "int": return ColumnKind.Int;
                 case "bool": return ColumnKind.Bool;
                 case "decimal": return ColumnKind.Decimal;
+                case "enum": return ColumnKind.Enum;
                 default: return ColumnKind.Varchar;
             }
         }

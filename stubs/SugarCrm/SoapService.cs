@@ -180,7 +180,7 @@ namespace SugarCrmStandIn
                     w.String("group", string.Empty);
                     w.String("label", f.Label);
                     w.Int("required", f.Required ? 1 : 0);
-                    w.NameValues("options", new KeyValuePair<string, string>[0]);
+                    w.NameValues("options", f.Options);
                     w.String("default_value", string.Empty);
                 }));
                 w.Array("link_fields", "tns:link_field", links, l => w.Struct("item", "link_field", () =>
