@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.Security.Cryptography;
@@ -24,8 +25,14 @@ namespace Torratia.Tests
 
         public AddInFixture()
         {
-            Settings.Default.Reset();
-            GUI.Default.Reset();
+            // Reset() keeps the values of an existing user.config under Mono: set every setting to its default.
+            foreach (ApplicationSettingsBase settings in new ApplicationSettingsBase[] { Settings.Default, GUI.Default })
+            {
+                foreach (SettingsProperty property in settings.Properties)
+                {
+                    settings[property.Name] = new SettingsPropertyValue(property).PropertyValue;
+                }
+            }
 
             string repository = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", ".."));
             string serverDirectory = Path.Combine(repository, "stubs", "SugarCrm", "bin", "Debug", "net10.0");
@@ -51,6 +58,8 @@ namespace Torratia.Tests
             Settings.Default.SugarUser = User;
             Settings.Default.SugarPassword = Md5(Password);
             Settings.Default.Torratia_com_sugarcrm_addons_License_server = CrmUrl + "/license/soap.php";
+            // Saved, so that the add-in's start keeps them (CallUpgrade: Settings.Upgrade reloads the saved values).
+            Settings.Default.Save();
 
             Outlook = new OutlookApplication("Mailbox", "Admin", "admin@example.com");
             Host = new AddInHost(Outlook);
