@@ -178,33 +178,27 @@ namespace SugarCrmStandIn
 
         // ------------------------------------------------------------------ reading
 
-        public List<Entry> GetEntries(string sessionId, string moduleName, IList<string> ids, IList<string> select)
+        public Entry GetEntry(string sessionId, string moduleName, string id, IList<string> select)
         {
             return Run(() =>
             {
                 Validate(sessionId);
                 var module = RequireModule(moduleName);
-                var entries = new List<Entry>();
-                foreach (var id in ids ?? new string[0])
+                var row = store.Query("SELECT * FROM " + module.Table + " WHERE id = @id AND deleted = 0", ("@id", id ?? string.Empty)).FirstOrDefault();
+                if (row != null)
                 {
-                    var row = store.Query("SELECT * FROM " + module.Table + " WHERE id = @id AND deleted = 0", ("@id", id ?? string.Empty)).FirstOrDefault();
-                    if (row == null)
-                    {
-                        entries.Add(new Entry
-                        {
-                            Id = id,
-                            Module = module.Name,
-                            Values = new List<KeyValuePair<string, string>>
-                            {
-                                new KeyValuePair<string, string>("warning", DeletedWarning),
-                                new KeyValuePair<string, string>("deleted", "1")
-                            }
-                        });
-                        continue;
-                    }
-                    entries.Add(ToEntry(module, row, select));
+                    return ToEntry(module, row, select);
                 }
-                return entries;
+                return new Entry
+                {
+                    Id = id,
+                    Module = module.Name,
+                    Values = new List<KeyValuePair<string, string>>
+                    {
+                        new KeyValuePair<string, string>("warning", DeletedWarning),
+                        new KeyValuePair<string, string>("deleted", "1")
+                    }
+                };
             });
         }
 
@@ -226,7 +220,7 @@ namespace SugarCrmStandIn
                     conditions.Add(module.Table + ".deleted = " + deleted);
                 }
                 var where = conditions.Count == 0 ? string.Empty : " WHERE " + string.Join(" AND ", conditions);
-                var from = From(module, query + " " + orderBy);
+                var from = " FROM " + module.Table;
                 var total = Convert.ToInt32(store.Scalar("SELECT COUNT(*)" + from + where), CultureInfo.InvariantCulture);
                 var limit = maxResults > 0 ? maxResults : maxResults == -99 ? -1 : DefaultListMax;
                 offset = Math.Max(0, offset);
@@ -285,7 +279,7 @@ namespace SugarCrmStandIn
                 parameters.Add(("@limit", limit > 0 ? limit : -1));
                 parameters.Add(("@offset", Math.Max(0, offset)));
                 var order = IsBlank(orderBy) ? t + ".rowid" : MySqlDialect.Rewrite(orderBy);
-                var rows = store.Query("SELECT " + t + ".*" + From(target, relatedQuery + " " + orderBy) + " WHERE " + string.Join(" AND ", conditions)
+                var rows = store.Query("SELECT " + t + ".*" + " FROM " + t + " WHERE " + string.Join(" AND ", conditions)
                     + " ORDER BY " + order + " LIMIT @limit OFFSET @offset", parameters.ToArray());
                 return rows.Select(r => ToEntry(target, r, relatedFields)).ToList();
             });
@@ -393,7 +387,6 @@ namespace SugarCrmStandIn
                     if (!IsBlank(fileName))
                     {
                         values["filename"] = fileName;
-                        values["file_mime_type"] = MimeType(fileName);
                     }
                     if (!IsBlank(relatedId) && relatedModule != null)
                     {
@@ -446,14 +439,11 @@ namespace SugarCrmStandIn
                 {
                     var now = Store.Now();
                     var revisionId = Store.NewId();
-                    var extension = fileName != null && fileName.LastIndexOf('.') >= 0 ? fileName.Substring(fileName.LastIndexOf('.') + 1) : string.Empty;
                     store.Insert("document_revisions", new Dictionary<string, object>
                     {
                         { "id", revisionId },
                         { "document_id", documentId },
                         { "filename", fileName },
-                        { "file_ext", extension },
-                        { "file_mime_type", MimeType(fileName) },
                         { "revision", revision },
                         { "date_entered", now },
                         { "date_modified", now },
@@ -695,20 +685,6 @@ namespace SugarCrmStandIn
             return !IsBlank(id) && store.Scalar("SELECT 1 FROM " + module.Table + " WHERE id = @id AND deleted = 0", ("@id", id)) != null;
         }
 
-        /// <summary>FROM with the module's views (meetings_cstm, emails_text) joined when the query names them.</summary>
-        private static string From(ModuleDef module, string referencing)
-        {
-            var sb = new StringBuilder(" FROM " + module.Table);
-            foreach (var view in module.Views)
-            {
-                if (referencing != null && Regex.IsMatch(referencing, @"\b" + view.Name + @"\b", RegexOptions.IgnoreCase))
-                {
-                    sb.AppendFormat(" LEFT JOIN {0} ON {0}.{1} = {2}.id", view.Name, view.KeyColumn, module.Table);
-                }
-            }
-            return sb.ToString();
-        }
-
         /// <summary>An entry with exactly the requested fields in the requested order (all fields when none are requested).</summary>
         private Entry ToEntry(ModuleDef module, Row row, IList<string> select)
         {
@@ -833,11 +809,6 @@ namespace SugarCrmStandIn
                 if (module.Name == "Meetings")
                 {
                     SetDefault(module, columns, "status", "Planned");
-                }
-                if (module.Name == "Cases" || module.Name == "Bugs")
-                {
-                    var number = module.Name == "Cases" ? "case_number" : "bug_number";
-                    SetDefault(module, columns, number, Convert.ToInt64(store.Scalar($"SELECT COALESCE(MAX({number}), 0) + 1 FROM {module.Table}"), CultureInfo.InvariantCulture));
                 }
                 store.Insert(module.Table, columns);
             }
@@ -1168,30 +1139,6 @@ namespace SugarCrmStandIn
         private void SaveFile(string id, byte[] content)
         {
             store.Execute("INSERT OR REPLACE INTO stand_in_files (id, content) VALUES (@id, @content)", ("@id", id), ("@content", content));
-        }
-
-        private static string MimeType(string fileName)
-        {
-            var extension = fileName != null && fileName.LastIndexOf('.') >= 0 ? fileName.Substring(fileName.LastIndexOf('.') + 1).ToLowerInvariant() : string.Empty;
-            switch (extension)
-            {
-                case "txt": return "text/plain";
-                case "htm":
-                case "html": return "text/html";
-                case "pdf": return "application/pdf";
-                case "png": return "image/png";
-                case "jpg":
-                case "jpeg": return "image/jpeg";
-                case "gif": return "image/gif";
-                case "doc": return "application/msword";
-                case "docx": return "application/vnd.openxmlformats-officedocument.wordprocessingml.document";
-                case "xls": return "application/vnd.ms-excel";
-                case "xlsx": return "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet";
-                case "zip": return "application/zip";
-                case "eml": return "message/rfc822";
-                case "msg": return "application/vnd.ms-outlook";
-                default: return "application/octet-stream";
-            }
         }
 
         private static string Label(string field)

@@ -88,7 +88,7 @@ namespace SugarCrmStandIn
                     Log(verbose, context, status);
                     await Write(context.Response, status, "text/xml; charset=utf-8", response);
                 });
-                app.MapMethods("/service/v4_1/rest.php", new[] { "GET", "POST" }, async context =>
+                app.MapPost("/service/v4_1/rest.php", async context =>
                 {
                     var body = await ReadBody(context.Request);
                     var (status, json) = rest.Handle(context.Request.QueryString.Value ?? string.Empty, body);

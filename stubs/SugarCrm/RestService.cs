@@ -1,6 +1,6 @@
 // Stand-in for the SugarCRM server: /service/v4_1/rest.php with input_type=JSON and response_type=JSON.
 // The method comes from the query string (or the form), the arguments from the form field rest_data: a JSON object
-// with named keys (or an array in the order of the PHP parameters). Replies as SugarCRM does: the result as JSON,
+// with named keys, as SugarREST sends it. Replies as SugarCRM does: the result as JSON,
 // and an API error as HTTP 200 with {"name","number","description"}. A request the stand-in cannot read gets
 // HTTP 400 with the same three keys.
 using System;
@@ -114,31 +114,21 @@ namespace SugarCrmStandIn
             return values.TryGetValue(key, out value) && value.Count > 0 ? value[0] : null;
         }
 
-        /// <summary>The arguments by PHP parameter name, from a JSON object (named) or array (positional).</summary>
+        /// <summary>The arguments by PHP parameter name, from a JSON object with named keys.</summary>
         private static Dictionary<string, JsonNode> Arguments(string[] names, JsonNode data)
         {
             var args = names.ToDictionary(n => n, n => (JsonNode)null, StringComparer.Ordinal);
-            if (data is JsonObject obj)
+            if (data != null && !(data is JsonObject))
             {
-                foreach (var name in names)
-                {
-                    JsonNode value;
-                    if (obj.TryGetPropertyValue(name, out value))
-                    {
-                        args[name] = value;
-                    }
-                }
+                throw CrmError.BadRequest("rest_data must be a JSON object with named keys");
             }
-            else if (data is JsonArray array)
+            foreach (var name in names)
             {
-                for (int i = 0; i < names.Length && i < array.Count; i++)
+                JsonNode value;
+                if (data is JsonObject obj && obj.TryGetPropertyValue(name, out value))
                 {
-                    args[names[i]] = array[i];
+                    args[name] = value;
                 }
-            }
-            else if (data != null)
-            {
-                throw CrmError.BadRequest("rest_data must be a JSON object or array");
             }
             return args;
         }
@@ -205,21 +195,13 @@ namespace SugarCrmStandIn
             {
                 return null;
             }
-            if (node is JsonArray array)
+            if (!(node is JsonArray array))
             {
-                return array.Select(item => item as JsonObject ?? throw CrmError.BadRequest("name_value_list items must be {\"name\",\"value\"}"))
-                    .Select(item => new KeyValuePair<string, string>(Text(item["name"]), Text(item["value"])))
-                    .ToList();
+                throw CrmError.BadRequest("name_value_list must be an array");
             }
-            if (node is JsonObject obj)
-            {
-                // The associative form: {"name": "value", ...} or {"name": {"name": ..., "value": ...}}.
-                return obj.Select(p => p.Value is JsonObject inner
-                        ? new KeyValuePair<string, string>(Text(inner["name"]), Text(inner["value"]))
-                        : new KeyValuePair<string, string>(p.Key, Text(p.Value)))
-                    .ToList();
-            }
-            throw CrmError.BadRequest("name_value_list must be an array");
+            return array.Select(item => item as JsonObject ?? throw CrmError.BadRequest("name_value_list items must be {\"name\",\"value\"}"))
+                .Select(item => new KeyValuePair<string, string>(Text(item["name"]), Text(item["value"])))
+                .ToList();
         }
     }
 }

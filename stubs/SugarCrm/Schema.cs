@@ -108,17 +108,6 @@ namespace SugarCrmStandIn
         public string Relationship { get; set; }
     }
 
-    /// <summary>A view over a module's table that SugarCRM keeps as a separate table (custom fields, e-mail text).
-    /// It is joined to list queries that name it.</summary>
-    public sealed class ViewDef
-    {
-        public string Name { get; set; }
-
-        public string KeyColumn { get; set; }
-
-        public string Sql { get; set; }
-    }
-
     public sealed class ModuleDef
     {
         private readonly Dictionary<string, LinkDef> links = new Dictionary<string, LinkDef>(StringComparer.OrdinalIgnoreCase);
@@ -138,8 +127,6 @@ namespace SugarCrmStandIn
         public bool Visible { get; set; } = true;
 
         public List<ColumnDef> Columns { get; } = new List<ColumnDef>();
-
-        public List<ViewDef> Views { get; } = new List<ViewDef>();
 
         public IEnumerable<LinkDef> Links
         {
@@ -240,34 +227,21 @@ namespace SugarCrmStandIn
                 + "phone_alternate:varchar website:varchar ownership:varchar employees:varchar ticker_symbol:varchar "
                 + "shipping_address_street:varchar shipping_address_city:varchar shipping_address_state:varchar "
                 + "shipping_address_postalcode:varchar shipping_address_country:varchar parent_id:id sic_code:varchar campaign_id:id");
-            var meetings = Module("Meetings", "meetings", "Meetings", false, null,
+            Module("Meetings", "meetings", "Meetings", false, null,
                 BaseColumns + " name:varchar location:varchar password:varchar join_url:varchar duration_hours:int duration_minutes:int "
                 + "date_start:datetime date_end:datetime parent_type:varchar status:varchar type:varchar parent_id:id "
                 + "reminder_time:int email_reminder_time:int email_reminder_sent:bool outlook_id:varchar sequence:int "
                 + "repeat_type:varchar repeat_interval:int repeat_dow:varchar repeat_until:date repeat_count:int "
                 + "repeat_parent_id:id recurring_source:varchar acm_id_c:varchar");
-            meetings.Views.Add(new ViewDef
-            {
-                Name = "meetings_cstm",
-                KeyColumn = "id_c",
-                Sql = "CREATE VIEW IF NOT EXISTS meetings_cstm AS SELECT id AS id_c, acm_id_c FROM meetings"
-            });
             Module("Tasks", "tasks", "Tasks", false, null,
                 BaseColumns + " name:varchar status:varchar date_due_flag:bool date_due:datetime date_start_flag:bool date_start:datetime "
                 + "parent_type:varchar parent_id:id contact_id:id priority:varchar");
-            var emails = Module("Emails", "emails", "Emails", false, null,
+            Module("Emails", "emails", "Emails", false, null,
                 "id:id date_entered:datetime date_modified:datetime assigned_user_id:id modified_user_id:id created_by:id deleted:bool "
                 + "date_sent:datetime message_id:varchar name:varchar type:varchar status:varchar flagged:bool reply_to_status:bool "
                 + "intent:varchar mailbox_id:id parent_type:varchar parent_id:id "
                 + "from_addr:varchar reply_to_addr:varchar to_addrs:text cc_addrs:text bcc_addrs:text description:text "
                 + "description_html:text raw_source:text");
-            emails.Views.Add(new ViewDef
-            {
-                Name = "emails_text",
-                KeyColumn = "email_id",
-                Sql = "CREATE VIEW IF NOT EXISTS emails_text AS SELECT id AS email_id, from_addr, reply_to_addr, to_addrs, cc_addrs, "
-                    + "bcc_addrs, description, description_html, raw_source, deleted FROM emails"
-            });
             Module("Notes", "notes", "Notes", false, null,
                 BaseColumns + " name:varchar file_mime_type:varchar filename:varchar parent_type:varchar parent_id:id "
                 + "contact_id:id portal_flag:bool embed_flag:bool");

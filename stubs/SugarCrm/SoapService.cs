@@ -56,15 +56,9 @@ namespace SugarCrmStandIn
                     return ServerInfo(r);
                 case "get_entry":
                     {
-                        var entries = crm.GetEntries(r.Arg("session").AsString(), r.Arg("module_name").AsString(),
-                            new[] { r.Arg("id").AsString() }, r.Arg("select_fields").AsStringList());
-                        return EntryResult(r.Method, entries);
-                    }
-                case "get_entries":
-                    {
-                        var entries = crm.GetEntries(r.Arg("session").AsString(), r.Arg("module_name").AsString(),
-                            r.Arg("ids").AsStringList(), r.Arg("select_fields").AsStringList());
-                        return EntryResult(r.Method, entries);
+                        var entry = crm.GetEntry(r.Arg("session").AsString(), r.Arg("module_name").AsString(), r.Arg("id").AsString(),
+                            r.Arg("select_fields").AsStringList());
+                        return EntryResult(r.Method, new List<Entry> { entry });
                     }
                 case "get_entry_list":
                     return EntryList(r);
@@ -86,7 +80,7 @@ namespace SugarCrmStandIn
                     return AvailableModules(r);
                 default:
                     throw new CrmError("Client", "Operation '" + r.Method + "' is not defined in the WSDL for this service",
-                        "The stand-in serves login, seamless_login, logout, get_server_info, get_entry, get_entries, get_entry_list, "
+                        "The stand-in serves login, seamless_login, logout, get_server_info, get_entry, get_entry_list, "
                         + "get_relationships, set_entry, get_module_fields and get_available_modules.", true);
             }
         }
@@ -101,16 +95,7 @@ namespace SugarCrmStandIn
                 Pair("user_id", user.Text("id")),
                 Pair("user_name", user.Text("user_name")),
                 Pair("user_language", crm.SessionLanguage(sessionId)),
-                Pair("user_currency_id", "-99"),
-                Pair("user_currency_name", "US Dollars"),
-                Pair("user_is_admin", user.Text("is_admin") == "1" ? "1" : "0"),
-                Pair("user_default_team_id", string.Empty),
-                Pair("user_default_dateformat", "Y-m-d"),
-                Pair("user_default_timeformat", "H:i"),
-                Pair("user_number_seperator", ","),
-                Pair("user_decimal_seperator", "."),
-                Pair("mobile_max_list_entries", "10"),
-                Pair("mobile_max_subpanel_entries", "3")
+                Pair("user_is_admin", user.Text("is_admin") == "1" ? "1" : "0")
             };
             return SoapWriter.Response(r.Method, Ns, w => w.Struct("return", "entry_value", () =>
             {

@@ -176,13 +176,6 @@ namespace SugarCrmStandIn
                     sql.AppendFormat("CREATE INDEX IF NOT EXISTS idx_{0}_{1} ON {0} ({1}, deleted);\n", table.Name, column);
                 }
             }
-            foreach (var module in Schema.Modules)
-            {
-                foreach (var view in module.Views)
-                {
-                    sql.Append(view.Sql).Append(";\n");
-                }
-            }
             sql.Append("CREATE INDEX IF NOT EXISTS idx_email_addresses_caps ON email_addresses (email_address_caps, deleted);\n");
             sql.Append("CREATE INDEX IF NOT EXISTS idx_users_user_name ON users (user_name);\n");
             sql.Append("CREATE TABLE IF NOT EXISTS stand_in_sessions (id TEXT PRIMARY KEY, user_id TEXT NOT NULL, "
