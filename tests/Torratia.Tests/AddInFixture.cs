@@ -24,6 +24,9 @@ namespace Torratia.Tests
 
         public AddInFixture()
         {
+            // Mono resets only values it has loaded: read one first, or the last run's user.config stays.
+            GC.KeepAlive(Settings.Default.Allow);
+            GC.KeepAlive(GUI.Default.cbBrowser);
             Settings.Default.Reset();
             GUI.Default.Reset();
 
@@ -51,6 +54,7 @@ namespace Torratia.Tests
             Settings.Default.SugarUser = User;
             Settings.Default.SugarPassword = Md5(Password);
             Settings.Default.Torratia_com_sugarcrm_addons_License_server = CrmUrl + "/license/soap.php";
+            Settings.Default.Save(); // the start's Settings.Upgrade() reloads the saved settings
 
             Outlook = new OutlookApplication("Mailbox", "Admin", "admin@example.com");
             Host = new AddInHost(Outlook);

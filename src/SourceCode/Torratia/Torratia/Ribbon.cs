@@ -1392,6 +1392,21 @@ namespace Torratia
                 Log.Error(ex);
             }
         }
+
+        /// <summary>
+        /// Opens the task of the active inspector in the CRM's web page.
+        /// </summary>
+        public void btn_Ukol_openURL(Office.IRibbonControl control)
+        {
+            if (ThisAddIn.application.ActiveInspector() != null)
+            {
+                TaskItem item = ThisAddIn.application.ActiveInspector().CurrentItem as TaskItem;
+                if (item != null)
+                {
+                    TaskOpenInWeb(item);
+                }
+            }
+        }
         #endregion
 
         //Create contact in outlook from Email
@@ -1754,6 +1769,21 @@ namespace Torratia
 
                     tOneItem = new Thread(() => OneEmailSync(tmpMail as MailItem, false));
                     tOneItem.Start();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Opens the e-mail of the active inspector in the CRM's web page.
+        /// </summary>
+        public void btn_Email_openURL(Office.IRibbonControl control)
+        {
+            if (ThisAddIn.application.ActiveInspector() != null)
+            {
+                MailItem item = ThisAddIn.application.ActiveInspector().CurrentItem as MailItem;
+                if (item != null)
+                {
+                    EmailOpenInWeb(item);
                 }
             }
         }
