@@ -178,6 +178,27 @@ namespace Torratia.Tests
         }
 
         [Fact]
+        public void TheMailMenuShowsWhenTheSelectionHasAMail()
+        {
+            OutlookMailItem mail = fixture.Outlook.Session.DefaultFolder(OlDefaultFolders.olFolderInbox).CreateItem<OutlookMailItem>();
+            OutlookContactItem contact = fixture.Outlook.Session.DefaultFolder(OlDefaultFolders.olFolderContacts).CreateItem<OutlookContactItem>();
+            RibbonControl menu = new RibbonControl("sync_mails_contexts", null);
+            try
+            {
+                fixture.Outlook.SetSelection(contact, mail);
+                Assert.True(fixture.Ribbon.IsVisibleMailsContextMenu(menu));
+                fixture.Outlook.SetSelection(contact);
+                Assert.False(fixture.Ribbon.IsVisibleMailsContextMenu(menu));
+                fixture.Outlook.SetSelection();
+                Assert.False(fixture.Ribbon.IsVisibleMailsContextMenu(menu));
+            }
+            finally
+            {
+                fixture.Outlook.SetSelection();
+            }
+        }
+
+        [Fact]
         public void TheStatusOfAMeetingIsChosenInTheDropDown()
         {
             AppointmentItem meeting = Meeting("Status meeting");
