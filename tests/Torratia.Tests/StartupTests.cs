@@ -29,8 +29,8 @@ namespace Torratia.Tests
             Assert.Same(fixture.Outlook, ThisAddIn.application);
             Assert.Same(fixture.Ribbon, ThisAddIn.ribbon);
             Assert.Same(fixture.RibbonUI, Ribbon.solutionRibbon);
-            Assert.Equal(fixture.Folder(OlDefaultFolders.olFolderCalendar).EntryID, Settings.Default.OLmeetingsEntryID);
-            Assert.Equal(fixture.Folder(OlDefaultFolders.olFolderTasks).EntryID, Settings.Default.OLtasksEntryID);
+            Assert.Same(fixture.Folder(OlDefaultFolders.olFolderCalendar), ThisAddIn.calendarFolder);
+            Assert.Same(fixture.Folder(OlDefaultFolders.olFolderTasks), ThisAddIn.tasksFolder);
             Assert.NotNull(ThisAddIn.calendarFolder.UserDefinedProperties.Find("CRMID"));
             foreach (string field in new[] { "CRMID", "CUSTFROM", "CUSTTO" })
             {
