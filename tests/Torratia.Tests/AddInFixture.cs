@@ -1,5 +1,4 @@
 using System;
-using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.Security.Cryptography;
@@ -25,14 +24,11 @@ namespace Torratia.Tests
 
         public AddInFixture()
         {
-            // Reset() keeps the values of an existing user.config under Mono: set every setting to its default.
-            foreach (ApplicationSettingsBase settings in new ApplicationSettingsBase[] { Settings.Default, GUI.Default })
-            {
-                foreach (SettingsProperty property in settings.Properties)
-                {
-                    settings[property.Name] = new SettingsPropertyValue(property).PropertyValue;
-                }
-            }
+            // Mono resets only values it has loaded: read one first, or the last run's user.config stays.
+            GC.KeepAlive(Settings.Default.Allow);
+            GC.KeepAlive(GUI.Default.cbBrowser);
+            Settings.Default.Reset();
+            GUI.Default.Reset();
 
             string repository = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", ".."));
             string serverDirectory = Path.Combine(repository, "stubs", "SugarCrm", "bin", "Debug", "net10.0");
