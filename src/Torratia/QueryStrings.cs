@@ -27,8 +27,8 @@ namespace Torratia
         public const string queryGetUserEmailId =
             "email_addresses.id IN (SELECT email_address_id FROM email_addr_bean_rel WHERE bean_id = '{0}' AND bean_module = 'Users' AND deleted = 0)";
 
-        // {0} = meeting id of the add-in (acm_id_c)
-        public const string queryGetMeetingIdByAcm = "meetings.acm_id_c = '{0}'";
+        // {0} = meeting id of the add-in (acm_id_c: a custom field, which SugarCRM keeps in meetings_cstm, joined to meetings)
+        public const string queryGetMeetingIdByAcm = "acm_id_c = '{0}'";
 
         // {0} = meeting id in CRM
         public const string queryGetMeetingAcmIdByCrm = "meetings.id = '{0}'";

@@ -509,7 +509,7 @@ namespace Torratia
             try
             {
                 result = SingletonServiceCRM.Instance.GetEntryList(Torratia.Properties.Settings.Default.SugarSessionID, ModuleType.Tasks.ToString(), queryText.ToString(), "", 0,
-                                                                 selectedItems, entryLinkArray, int.MaxValue, 1, false);
+                                                                 selectedItems, entryLinkArray, int.MaxValue, 0, false);
             }
             catch (Exception ex)
             {
