@@ -194,10 +194,13 @@ namespace Torratia
         {
             try
             {
+                DateTime localTime = DateTime.UtcNow;
                 get_server_info_result serverInfo = SingletonServiceCRM.Instance.GetServerInfo();
                 DateTime serverTime = DateTime.SpecifyKind(
                     DateTime.ParseExact(serverInfo.gmt_time, "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture), DateTimeKind.Utc);
-                return (serverTime - DateTime.UtcNow).TotalSeconds;
+
+                // The server's time has whole seconds: only whole seconds of difference count.
+                return Math.Truncate((serverTime - localTime).TotalSeconds);
             }
             catch (Exception ex)
             {
