@@ -445,6 +445,11 @@ namespace Torratia
         {
             try
             {
+                if (!SingletonServiceCRM.Instance.Connect())
+                {
+                    return;
+                }
+
                 module_list moduleList = SingletonServiceCRM.Instance.GetAvailableModules(Properties.Settings.Default.SugarSessionID, "default");
                 IEnumerable<string> modules = moduleList.modules.Select(module => module.module_key + "-" + module.module_label.Replace("-", " "));
                 Properties.Settings.Default.AvailableModules = string.Join(";", modules.Concat(new[] { "All-All" }));
@@ -463,6 +468,11 @@ namespace Torratia
         {
             try
             {
+                if (!SingletonServiceCRM.Instance.Connect())
+                {
+                    return;
+                }
+
                 new_module_fields fields = SingletonServiceCRM.Instance.GetModuleFields(Properties.Settings.Default.SugarSessionID,
                     ModuleType.Documents.ToString(), new[] { "category_id" });
                 field categoryField = fields.module_fields.First(f => f.name == "category_id");

@@ -811,6 +811,15 @@ namespace SugarCrmStandIn
                     SetDefault(module, columns, "status", "Planned");
                 }
                 store.Insert(module.Table, columns);
+                if (module.Name == "Meetings" && Equals(columns["assigned_user_id"], userId))
+                {
+                    // Meeting::save: the organizer assigned to the new meeting is its accepted invitee.
+                    store.Insert("meetings_users", new Dictionary<string, object>
+                    {
+                        ["id"] = Guid.NewGuid().ToString(), ["meeting_id"] = id, ["user_id"] = userId,
+                        ["required"] = "1", ["accept_status"] = "accept", ["date_modified"] = now, ["deleted"] = 0
+                    });
+                }
             }
 
             if (module.Name == "Meetings" && (values.ContainsKey("date_start") || values.ContainsKey("duration_hours") || values.ContainsKey("duration_minutes")))

@@ -65,7 +65,6 @@ namespace Torratia.Tests
             string crmId = CrmSet("Meetings", "name", name, "location", "Phone", "description", "Call Jana",
                 "date_start", CrmDate(start), "duration_hours", "0", "duration_minutes", "45", "status", "Planned",
                 "assigned_user_id", AddInFixture.UserId);
-            CrmRelate("Meetings", crmId, "users", AddInFixture.UserId);
             CrmRelate("Meetings", crmId, "contacts", "c0000000-0000-4000-8000-000000000002");
 
             Fixture.Ribbon.MeetingsSynchronize();
@@ -121,7 +120,6 @@ namespace Torratia.Tests
             DateTime start = DateTime.Today.AddDays(3).AddHours(9);
             string crmId = CrmSet("Meetings", "name", Unique("Sent by a colleague"), "date_start", CrmDate(start), "duration_hours", "1",
                 "duration_minutes", "0", "assigned_user_id", AddInFixture.UserId, "acm_id_c", customId);
-            CrmRelate("Meetings", crmId, "users", AddInFixture.UserId);
             Thread.Sleep(1100);
             OutlookAppointmentItem appointment = Calendar.CreateItem<OutlookAppointmentItem>();
             appointment.Subject = Unique("Received in Outlook");
