@@ -51,6 +51,7 @@ namespace Torratia.Tests
             Settings.Default.SugarUser = User;
             Settings.Default.SugarPassword = Md5(Password);
             Settings.Default.Torratia_com_sugarcrm_addons_License_server = CrmUrl + "/license/soap.php";
+            Settings.Default.Save();
 
             Outlook = new OutlookApplication("Mailbox", "Admin", "admin@example.com");
             Host = new AddInHost(Outlook);

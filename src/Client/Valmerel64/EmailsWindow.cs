@@ -462,6 +462,10 @@ namespace Torratia
                                 contactsIds.Append(string.Format("{0},", contactId));
                             }
                         }
+                        else if (!string.IsNullOrEmpty(email) && ThisAddIn.contactIdDuplicity[email.ToUpper()] != null)
+                        {
+                            contactsIds.Append(string.Format("{0},", string.Join(",", ThisAddIn.contactIdDuplicity[email.ToUpper()])));
+                        }
                     }
                     catch (Exception ex)
                     {
@@ -1209,7 +1213,7 @@ namespace Torratia
                         if (!relationTree.Nodes.ContainsKey(moduleName))
                         {
                             string translatedModuleName = GetModuleTranslate(moduleName);
-                            if (translatedModuleName == moduleName) translatedModuleName = _modules[moduleName];
+                            if (translatedModuleName == moduleName && _modules != null && _modules.ContainsKey(moduleName)) translatedModuleName = _modules[moduleName];
                             relationTree.Nodes.Add(moduleName, translatedModuleName, index, index);
                             relationTree.Nodes[moduleName].HideCheckBox();
                         }
@@ -1651,6 +1655,7 @@ namespace Torratia
             // relationIcons
             // 
             this.relationIcons.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("relationIcons.ImageStream")));
+            this.relationIcons.Images.AddRange(Enumerable.Range(0, 8).Select(i => new System.Drawing.Bitmap(16, 16)).ToArray<System.Drawing.Image>()); // blank placeholders of the icons left out of the resx
             this.relationIcons.TransparentColor = System.Drawing.Color.Transparent;
             this.relationIcons.Images.SetKeyName(0, "Accounts.gif");
             this.relationIcons.Images.SetKeyName(1, "contact.png");
@@ -1952,6 +1957,7 @@ namespace Torratia
             // emailsWinImgList
             // 
             this.emailsWinImgList.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("emailsWinImgList.ImageStream")));
+            this.emailsWinImgList.Images.AddRange(Enumerable.Range(0, 3).Select(i => new System.Drawing.Bitmap(16, 16)).ToArray<System.Drawing.Image>()); // blank placeholders of the icons left out of the resx
             this.emailsWinImgList.TransparentColor = System.Drawing.Color.Transparent;
             this.emailsWinImgList.Images.SetKeyName(0, "search_email.png");
             this.emailsWinImgList.Images.SetKeyName(1, "message_email.png");
@@ -2068,6 +2074,7 @@ namespace Torratia
             this.cbBind.Name = "cbBind";
             this.cbBind.Size = new System.Drawing.Size(414, 49);
             this.cbBind.TabIndex = 79;
+            this.cbBind.ItemCheck += new System.Windows.Forms.ItemCheckEventHandler(this.cbBind_ItemCheck);
             // 
             // panelBind
             // 
