@@ -1,0 +1,131 @@
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using Microsoft.Office.Interop.Outlook;
+using OfficeStandIn;
+using Torratia.cz.crmserver;
+using Torratia.Properties;
+using Xunit;
+
+namespace Torratia.Tests
+{
+    /// <summary>
+    /// Mails archived to the CRM in EmailsWindow, opened as the ribbon opens it: the opened mail (btn_Email_one_sync →
+    /// OneEmailSync) or the mails selected in the explorer (btn_Emails_Click → MailsSynchronize).
+    /// </summary>
+    [Collection("AddIn")]
+    public class EmailArchiveTests
+    {
+        private const string Acme = "ac000000-0000-4000-8000-000000000001";
+        private const string Opportunity = "0b000000-0000-4000-8000-000000000001";
+        private const string JohnSmith = "c0000000-0000-4000-8000-000000000001";
+
+        private readonly AddInFixture fixture;
+
+        public EmailArchiveTests(AddInFixture fixture)
+        {
+            this.fixture = fixture;
+        }
+
+        [Fact]
+        public void AnOpenedMailIsArchivedWithTheRelationPickedInTheTreeAndItsCheckedAttachmentAsANote()
+        {
+            OutlookMailItem mail = MailSamples.Received(fixture, "Anvil order", "John Smith", "john.smith@acme.example.com");
+            ((OutlookAttachments)mail.Attachments).AddContent("order.pdf", Encoding.UTF8.GetBytes("%PDF order"));
+            ((OutlookAttachments)mail.Attachments).AddContent("logo.png", new byte[] { 137, 80, 78, 71 });
+            mail.Save();
+            fixture.Outlook.OpenInspector(mail);
+            bool moduleNodeChecked = true, closed = false;
+            try
+            {
+                ModalWindows.Handle<EmailsWindow>(() => fixture.Ribbon.OneEmailSync((MailItem)fixture.Outlook.ActiveInspector().CurrentItem, false), window =>
+                {
+                    MailSamples.Field<TextBox>(window, "tbSearch").Text = "anvils";
+                    MailSamples.Field<CheckedListBox>(window, "cbBind").SetItemChecked(3, true);
+                    MailSamples.Click(window, "btnSearch_Click");
+                    TreeNode opportunities = MailSamples.Field<TreeView>(window, "relationTree").Nodes["Opportunities"];
+                    opportunities.Checked = true;
+                    moduleNodeChecked = opportunities.Checked;
+                    opportunities.Nodes[Opportunity].Checked = true;
+                    MailSamples.Field<TreeView>(window, "attachmentTree").Nodes["logo.png"].Checked = false;
+                    MailSamples.Click(window, "btn_Ok_Click");
+                    closed = !window.Visible;
+                });
+            }
+            finally
+            {
+                fixture.Outlook.CloseInspector(fixture.Outlook.ActiveInspector());
+            }
+
+            Assert.False(moduleNodeChecked);
+            Assert.True(closed);
+            Assert.Equal("Synchronized", mail.Categories);
+            string mailId = (string)mail.UserProperties.Find("CRMID").Value;
+            Assert.Equal("Anvil order", MailSamples.Crm("Emails", "emails.id = '" + mailId + "'", "name").Single().name_value_list[0].value);
+            Assert.Equal(new[] { Opportunity }, MailSamples.Related("Emails", mailId, "opportunities", "id"));
+            Assert.Equal(new[] { JohnSmith }, MailSamples.Related("Emails", mailId, "contacts", "id"));
+            Assert.Equal(new[] { "order.pdf" }, MailSamples.Related("Emails", mailId, "notes", "name"));
+        }
+
+        [Fact]
+        public void SelectedMailsAreArchivedAlikeWithTheirAttachmentsAsDocumentsOfTheChosenCategory()
+        {
+            OutlookMailItem first = MailSamples.Received(fixture, "Contract draft", "John Smith", "john.smith@acme.example.com");
+            ((OutlookAttachments)first.Attachments).AddContent("contract.docx", Encoding.UTF8.GetBytes("contract"));
+            first.Save();
+            OutlookMailItem second = MailSamples.Received(fixture, "Contract signed", "Mary Jones", "mary.jones@example.net");
+            second.Save();
+            fixture.Outlook.SetSelection(first, second);
+            // What Helper.LoadDocumentCategories writes from a CRM whose Documents category_id has the option Sales.
+            Settings.Default.DocumentCategories = "Sales-Sales";
+            try
+            {
+                ModalWindows.Handle<EmailsWindow>(fixture.Ribbon.MailsSynchronize, window =>
+                {
+                    MailSamples.Field<TextBox>(window, "tbSearch").Text = "Acme";
+                    MailSamples.Field<CheckedListBox>(window, "cbBind").SetItemChecked(0, true);
+                    MailSamples.Click(window, "btnSearch_Click");
+                    MailSamples.Field<TreeView>(window, "relationTree").Nodes["Accounts"].Nodes[Acme].Checked = true;
+                    MailSamples.Field<CheckBox>(window, "cbAttachDocuments").Checked = true;
+                    ComboBox category = MailSamples.Field<ComboBox>(window, "categoryBox");
+                    category.SelectedIndex = category.FindStringExact("Sales");
+                    MailSamples.Click(window, "categoryBox_SelectionChangeCommitted", category);
+                    MailSamples.Click(window, "btnTheSame_Click");
+                });
+            }
+            finally
+            {
+                Settings.Default.DocumentCategories = string.Empty;
+                GUI.Default.cbMailAttachmentDoc = false;
+                GUI.Default.Save();
+                fixture.Outlook.SetSelection();
+            }
+
+            Assert.Equal(new[] { Acme }, MailSamples.Related("Emails", (string)first.UserProperties.Find("CRMID").Value, "accounts", "id"));
+            Assert.Equal(new[] { Acme }, MailSamples.Related("Emails", (string)second.UserProperties.Find("CRMID").Value, "accounts", "id"));
+            entry_value document = MailSamples.Crm("Documents", "documents.document_name = 'contract.docx'", "id", "category_id").Single();
+            string documentId = document.name_value_list[0].value;
+            Assert.Equal("Sales", document.name_value_list[1].value);
+            Assert.Equal(new[] { Acme }, MailSamples.Related("Documents", documentId, "accounts", "id"));
+            Assert.Equal(new[] { "contract.docx" }, MailSamples.Related("Documents", documentId, "revisions", "filename"));
+        }
+
+        [Fact]
+        public void CheckingAllSearchesEveryModule()
+        {
+            OutlookMailItem mail = MailSamples.Received(fixture, "Anything new?", "John Smith", "john.smith@acme.example.com");
+            mail.Save();
+            string[] modules = null;
+            ModalWindows.Handle<EmailsWindow>(() => fixture.Ribbon.OneEmailSync(mail, false), window =>
+            {
+                MailSamples.Field<TextBox>(window, "tbSearch").Text = "Acme";
+                CheckedListBox bind = MailSamples.Field<CheckedListBox>(window, "cbBind");
+                bind.SetItemChecked(bind.Items.Count - 1, true);
+                MailSamples.Click(window, "btnSearch_Click");
+                modules = MailSamples.Field<TreeView>(window, "relationTree").Nodes.Cast<TreeNode>().Select(node => node.Text).ToArray();
+            });
+
+            Assert.Equal(new[] { "Accounts", "Cases", "Contacts", "Opportunities" }, modules);
+        }
+    }
+}
