@@ -14,7 +14,7 @@ namespace Torratia.Tests
     /// OneEmailSync) or the mails selected in the explorer (btn_Emails_Click → MailsSynchronize).
     /// </summary>
     [Collection("AddIn")]
-    public class EmailArchiveTests
+    public class EmailArchiveTests : System.IDisposable
     {
         private const string Acme = "ac000000-0000-4000-8000-000000000001";
         private const string Opportunity = "0b000000-0000-4000-8000-000000000001";
@@ -22,9 +22,20 @@ namespace Torratia.Tests
 
         private readonly AddInFixture fixture;
 
+        private readonly string availableModules = Settings.Default.AvailableModules;
+
+        /// <summary>
+        /// The window's own list of modules (cbBind): no module list loaded from the CRM.
+        /// </summary>
         public EmailArchiveTests(AddInFixture fixture)
         {
             this.fixture = fixture;
+            Settings.Default.AvailableModules = string.Empty;
+        }
+
+        public void Dispose()
+        {
+            Settings.Default.AvailableModules = availableModules;
         }
 
         [Fact]

@@ -18,7 +18,7 @@ namespace Torratia.Tests
             var timer = new Timer { Interval = 50 };
             timer.Tick += (sender, e) =>
             {
-                T window = Application.OpenForms.OfType<T>().FirstOrDefault(form => form.Visible && form.Modal);
+                T window = Application.OpenForms.OfType<T>().LastOrDefault(form => form.Visible && form.Modal);
                 if (window != null)
                 {
                     timer.Stop();

@@ -55,7 +55,7 @@ namespace Torratia.Tests
                         MailSamples.Click(search, "btnOk_Click");
                     });
                     shown[2] = relateTo.Text;
-                    message = MailSamples.MessageTextOver(() => MailSamples.Click(window, "btnSave_Click"));
+                    message = ModalWindows.MessageText(() => MailSamples.Click(window, "btnSave_Click"));
                 });
             }
             finally
@@ -96,7 +96,7 @@ namespace Torratia.Tests
                         MailSamples.Click(search, "btnOk_Click");
                     });
                     shown[2] = assigned.Text;
-                    MailSamples.MessageTextOver(() => MailSamples.Click(window, "btnSave_Click"));
+                    ModalWindows.MessageText(() => MailSamples.Click(window, "btnSave_Click"));
                 });
             }
             finally
@@ -146,19 +146,6 @@ namespace Torratia.Tests
             window.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(window, new object[] { sender, EventArgs.Empty });
         }
 
-        /// <summary>
-        /// The text of a message box shown while another modal window is open (ModalWindows.MessageText would take that window).
-        /// </summary>
-        public static string MessageTextOver(Action show)
-        {
-            Type boxType = typeof(MessageBox).GetNestedType("MessageBoxForm", BindingFlags.NonPublic);
-            MethodInfo handle = typeof(ModalWindows).GetMethod("Handle").MakeGenericMethod(boxType);
-            Delegate leave = Delegate.CreateDelegate(typeof(Action<>).MakeGenericType(boxType),
-                typeof(MailSamples).GetMethod("Leave", BindingFlags.NonPublic | BindingFlags.Static).MakeGenericMethod(boxType));
-            object box = handle.Invoke(null, new object[] { show, leave });
-            return (string)boxType.GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
-        }
-
         public static entry_value[] Crm(string module, string query, params string[] fields)
         {
             Assert.True(SingletonServiceCRM.Instance.Connect());
@@ -172,10 +159,6 @@ namespace Torratia.Tests
             Assert.True(!connect || SingletonServiceCRM.Instance.Connect());
             return SingletonServiceCRM.Instance.GetRelationships(Settings.Default.SugarSessionID, module, id, link, "", new[] { field },
                 new link_name_to_fields_array[0], 0, "").entry_list.Select(entry => entry.name_value_list[0].value).ToArray();
-        }
-
-        private static void Leave<T>(T window)
-        {
         }
     }
 }
