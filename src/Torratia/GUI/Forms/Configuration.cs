@@ -301,7 +301,7 @@ lblUrlFront.Visible = false;
         {
             RegistryKey registry = Registry.LocalMachine.OpenSubKey("SOFTWARE\\WOW6432Node\\Clients\\StartMenuInternet");
             if (registry == null) { registry = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Clients\\StartMenuInternet"); }
-            string[] subKeyNames = registry.GetSubKeyNames();
+            string[] subKeyNames = registry != null ? registry.GetSubKeyNames() : new string[0];
             cbBrowser.Items.Clear();
 
             int _comboBoxIndex = -1;
