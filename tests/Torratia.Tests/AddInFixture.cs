@@ -24,6 +24,9 @@ namespace Torratia.Tests
 
         public AddInFixture()
         {
+            // Mono's settings provider resets only the values it has loaded (none yet): load them first.
+            Settings.Default.Hash.ToString();
+            GUI.Default.cbProxy.ToString();
             Settings.Default.Reset();
             GUI.Default.Reset();
 
@@ -51,6 +54,7 @@ namespace Torratia.Tests
             Settings.Default.SugarUser = User;
             Settings.Default.SugarPassword = Md5(Password);
             Settings.Default.Torratia_com_sugarcrm_addons_License_server = CrmUrl + "/license/soap.php";
+            Settings.Default.Save(); // the add-in's first start (CallUpgrade) reloads the settings from the file
 
             Outlook = new OutlookApplication("Mailbox", "Admin", "admin@example.com");
             Host = new AddInHost(Outlook);
