@@ -264,7 +264,7 @@ namespace Torratia.Tests
             OutlookInspector inspector = fixture.Outlook.OpenInspector(contact);
             try
             {
-                string url = BrowserUrl(() => fixture.Ribbon.btn_Kontakt_openURL(new RibbonControl("rib_btn_Kontakt_WebURL", inspector)));
+                string url = BrowserUrl(fixture.Ribbon, () => fixture.Ribbon.btn_Kontakt_openURL(new RibbonControl("rib_btn_Kontakt_WebURL", inspector)));
 
                 UserProperty crmId = contact.UserProperties.Find("CRMID", true);
                 Assert.NotNull(crmId);
@@ -294,16 +294,16 @@ namespace Torratia.Tests
             {
                 fixture.Outlook.OpenInspector(mail);
                 Assert.Equal(fixture.CrmUrl + "/index.php?action=DetailView&module=Emails&record=e0000000-0000-4000-8000-000000000001",
-                    BrowserUrl(() => fixture.Ribbon.btn_Email_openURL(new RibbonControl("rib_btn_Email_WebURL", null))));
+                    BrowserUrl(fixture.Ribbon, () => fixture.Ribbon.btn_Email_openURL(new RibbonControl("rib_btn_Email_WebURL", null))));
 
                 Settings.Default.CoripoFrontEnd = true;
                 Settings.Default.SugarUrlFront = "http://front.example.com";
                 fixture.Outlook.OpenInspector(task);
                 Assert.Equal("http://front.example.com/#detail/Tasks/7a000000-0000-4000-8000-000000000001",
-                    BrowserUrl(() => fixture.Ribbon.btn_Ukol_openURL(new RibbonControl("rib_btn_Ukol_WebURL", null))));
+                    BrowserUrl(fixture.Ribbon, () => fixture.Ribbon.btn_Ukol_openURL(new RibbonControl("rib_btn_Ukol_WebURL", null))));
 
                 task.UserProperties.Find("CRMID", true).Delete();
-                Assert.Null(BrowserUrl(() => fixture.Ribbon.btn_Ukol_openURL(new RibbonControl("rib_btn_Ukol_WebURL", null)), false));
+                Assert.Null(BrowserUrl(fixture.Ribbon, () => fixture.Ribbon.btn_Ukol_openURL(new RibbonControl("rib_btn_Ukol_WebURL", null)), false));
             }
             finally
             {
@@ -368,7 +368,7 @@ namespace Torratia.Tests
         /// The URL that the action hands to the browser, or null: the browser chosen in the settings is a script that
         /// writes down its argument. The ribbon's thread (if the action starts one) is waited for.
         /// </summary>
-        private string BrowserUrl(System.Action action, bool expected = true)
+        internal static string BrowserUrl(Ribbon ribbon, System.Action action, bool expected = true)
         {
             string directory = Path.Combine(Path.GetTempPath(), "torratia-browser-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(directory);
@@ -386,7 +386,7 @@ namespace Torratia.Tests
             {
                 GUI.Default.cbBrowser = "Stand-in browser";
                 action();
-                Thread thread = (Thread)typeof(Ribbon).GetField("tOneItem", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fixture.Ribbon);
+                Thread thread = (Thread)typeof(Ribbon).GetField("tOneItem", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ribbon);
                 if (thread != null)
                 {
                     Assert.True(thread.Join(TimeSpan.FromSeconds(60)));
