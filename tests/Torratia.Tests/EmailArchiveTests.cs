@@ -79,29 +79,37 @@ namespace Torratia.Tests
         }
 
         [Fact]
-        public void SelectedMailsAreArchivedAlikeWithTheirAttachmentsAsDocumentsOfTheChosenCategory()
+        public void SelectedMailsAreArchivedOneByOneWithTheAttachmentAsADocumentOfTheChosenCategoryLinkedToTheTickedRecords()
         {
-            OutlookMailItem first = MailSamples.Received(fixture, "Contract draft", "John Smith", "john.smith@acme.example.com");
-            ((OutlookAttachments)first.Attachments).AddContent("contract.docx", Encoding.UTF8.GetBytes("contract"));
+            OutlookMailItem first = MailSamples.Received(fixture, "Contract draft", "Mary Jones", "mary.jones@example.net");
             first.Save();
-            OutlookMailItem second = MailSamples.Received(fixture, "Contract signed", "Mary Jones", "mary.jones@example.net");
+            OutlookMailItem second = MailSamples.Received(fixture, "Contract signed", "John Smith", "john.smith@acme.example.com");
+            ((OutlookAttachments)second.Attachments).AddContent("contract.docx", Encoding.UTF8.GetBytes("contract"));
             second.Save();
             fixture.Outlook.SetSelection(first, second);
             // What Helper.LoadDocumentCategories writes from a CRM whose Documents category_id has the option Sales.
             Settings.Default.DocumentCategories = "Sales-Sales";
+            bool documentsOnFirst = true, documentsOnSecond = false, allOnSecond = false;
             try
             {
                 ModalWindows.Handle<EmailsWindow>(fixture.Ribbon.MailsSynchronize, window =>
                 {
                     MailSamples.Field<TextBox>(window, "tbSearch").Text = "Acme";
                     MailSamples.Field<CheckedListBox>(window, "cbBind").SetItemChecked(0, true);
+                    MailSamples.Field<CheckedListBox>(window, "cbBind").SetItemChecked(3, true);
                     MailSamples.Click(window, "btnSearch_Click");
                     MailSamples.Field<TreeView>(window, "relationTree").Nodes["Accounts"].Nodes[Acme].Checked = true;
+                    MailSamples.Field<TreeView>(window, "relationTree").Nodes["Opportunities"].Nodes[Opportunity].Checked = true;
+                    documentsOnFirst = MailSamples.Field<CheckBox>(window, "cbAttachDocuments").Enabled;
+                    MailSamples.Click(window, "btn_Ok_Click");
+
+                    documentsOnSecond = MailSamples.Field<CheckBox>(window, "cbAttachDocuments").Enabled;
+                    allOnSecond = MailSamples.Field<CheckBox>(window, "cbAttachementAll").Enabled;
                     MailSamples.Field<CheckBox>(window, "cbAttachDocuments").Checked = true;
                     ComboBox category = MailSamples.Field<ComboBox>(window, "categoryBox");
                     category.SelectedIndex = category.FindStringExact("Sales");
                     MailSamples.Click(window, "categoryBox_SelectionChangeCommitted", category);
-                    MailSamples.Click(window, "btnTheSame_Click");
+                    MailSamples.Click(window, "btn_Ok_Click");
                 });
             }
             finally
@@ -112,12 +120,16 @@ namespace Torratia.Tests
                 fixture.Outlook.SetSelection();
             }
 
+            Assert.False(documentsOnFirst);
+            Assert.True(documentsOnSecond);
+            Assert.True(allOnSecond);
             Assert.Equal(new[] { Acme }, MailSamples.Related("Emails", (string)first.UserProperties.Find("CRMID").Value, "accounts", "id"));
             Assert.Equal(new[] { Acme }, MailSamples.Related("Emails", (string)second.UserProperties.Find("CRMID").Value, "accounts", "id"));
             entry_value document = MailSamples.Crm("Documents", "documents.document_name = 'contract.docx'", "id", "category_id").Single();
             string documentId = document.name_value_list[0].value;
             Assert.Equal("Sales", document.name_value_list[1].value);
             Assert.Equal(new[] { Acme }, MailSamples.Related("Documents", documentId, "accounts", "id"));
+            Assert.Equal(new[] { Opportunity }, MailSamples.Related("Documents", documentId, "opportunities", "id"));
             Assert.Equal(new[] { "contract.docx" }, MailSamples.Related("Documents", documentId, "revisions", "filename"));
         }
 

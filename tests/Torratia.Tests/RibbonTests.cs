@@ -242,6 +242,8 @@ namespace Torratia.Tests
                 Assert.NotNull(meeting.UserProperties.Find("ACMID", true));
 
                 ModalWindows.Handle<Form>(() => fixture.Ribbon.DeleteIds(control), box => Answer(box, DialogResult.Yes));
+                meeting.Close(OlInspectorClose.olDiscard);
+                meeting = (AppointmentItem)fixture.Outlook.Session.GetItemFromID(meeting.EntryID);
                 Assert.Null(meeting.UserProperties.Find("CRMID", true));
                 Assert.Null(meeting.UserProperties.Find("ACMID", true));
             }

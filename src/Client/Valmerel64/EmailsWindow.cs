@@ -254,6 +254,8 @@ namespace Torratia
                         categoryBox.Enabled = cbAttachDocuments.Checked;
                         categoryBox.Visible = cbAttachDocuments.Checked;
                         categoryLabel.Visible = cbAttachDocuments.Checked;
+                        cbAttachDocuments.Enabled = true;
+                        cbAttachementAll.Enabled = true;
                     }
                     else
                     {
@@ -1380,13 +1382,13 @@ namespace Torratia
                 selectFields = new[] { "id", "name" };
             }
 
-            string sModule = module.ToString().ToLower();
+            string sModule = module.ToString();
             get_entry_result_version2 relContactRes;
             try
             {
                 relContactRes = SingletonServiceCRM.Instance.GetRelationships(
                     Torratia.Properties.Settings.Default.SugarSessionID, ModuleType.Accounts.ToString(), accountID,
-                    sModule, "", selectFields, null, 0, "");
+                    sModule.ToLower(), "", selectFields, null, 0, "");
             }
             catch (Exception e)
             {

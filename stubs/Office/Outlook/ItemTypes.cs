@@ -126,6 +126,8 @@ namespace Microsoft.Office.Interop.Outlook
         UserProperties UserProperties { get; }
 
         AppointmentItem GetAssociatedAppointment(bool AddToCalendar);
+
+        void Save();
     }
 
     public interface ContactItem

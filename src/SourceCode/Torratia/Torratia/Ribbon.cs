@@ -1997,6 +1997,15 @@ namespace Torratia
                 {
                     userPropertyAcmId.Delete();
                 }
+
+                if (item is AppointmentItem)
+                {
+                    (item as AppointmentItem).Save();
+                }
+                else if (item is MeetingItem)
+                {
+                    (item as MeetingItem).Save();
+                }
             }
         }
 
