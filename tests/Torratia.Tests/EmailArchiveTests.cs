@@ -79,14 +79,16 @@ namespace Torratia.Tests
         }
 
         [Fact]
-        public void SelectedMailsAreArchivedOneByOneWithTheAttachmentAsADocumentOfTheChosenCategoryLinkedToTheTickedRecords()
+        public void SelectedMailsAreArchivedOneByOneOrTheRestAlikeWithTheAttachmentAsADocumentOfTheChosenCategoryLinkedToTheTickedRecords()
         {
             OutlookMailItem first = MailSamples.Received(fixture, "Contract draft", "Mary Jones", "mary.jones@example.net");
             first.Save();
             OutlookMailItem second = MailSamples.Received(fixture, "Contract signed", "John Smith", "john.smith@acme.example.com");
             ((OutlookAttachments)second.Attachments).AddContent("contract.docx", Encoding.UTF8.GetBytes("contract"));
             second.Save();
-            fixture.Outlook.SetSelection(first, second);
+            OutlookMailItem third = MailSamples.Received(fixture, "Contract filed", "Mary Jones", "mary.jones@example.net");
+            third.Save();
+            fixture.Outlook.SetSelection(first, second, third);
             // What Helper.LoadDocumentCategories writes from a CRM whose Documents category_id has the option Sales.
             Settings.Default.DocumentCategories = "Sales-Sales";
             bool documentsOnFirst = true, documentsOnSecond = false, allOnSecond = false;
@@ -109,7 +111,7 @@ namespace Torratia.Tests
                     ComboBox category = MailSamples.Field<ComboBox>(window, "categoryBox");
                     category.SelectedIndex = category.FindStringExact("Sales");
                     MailSamples.Click(window, "categoryBox_SelectionChangeCommitted", category);
-                    MailSamples.Click(window, "btn_Ok_Click");
+                    MailSamples.Click(window, "btnTheSame_Click");
                 });
             }
             finally
@@ -125,6 +127,7 @@ namespace Torratia.Tests
             Assert.True(allOnSecond);
             Assert.Equal(new[] { Acme }, MailSamples.Related("Emails", (string)first.UserProperties.Find("CRMID").Value, "accounts", "id"));
             Assert.Equal(new[] { Acme }, MailSamples.Related("Emails", (string)second.UserProperties.Find("CRMID").Value, "accounts", "id"));
+            Assert.Equal(new[] { Acme }, MailSamples.Related("Emails", (string)third.UserProperties.Find("CRMID").Value, "accounts", "id"));
             entry_value document = MailSamples.Crm("Documents", "documents.document_name = 'contract.docx'", "id", "category_id").Single();
             string documentId = document.name_value_list[0].value;
             Assert.Equal("Sales", document.name_value_list[1].value);
