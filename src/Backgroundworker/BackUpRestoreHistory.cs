@@ -19,10 +19,18 @@ namespace Torratia
             {
                 foreach (DataRow dataRow in dataTable.Rows)
                 {
-                    if (ThisAddIn.application.Session.GetFolderFromID(dataRow["EntryID"].ToString(), Type.Missing) != null
-                        && !dictionary.ContainsKey(dataRow["EntryID"].ToString()))
+                    try
                     {
-                        dictionary.Add(dataRow["EntryID"].ToString(), dataRow["StoreID"].ToString());
+                        if (ThisAddIn.application.Session.GetFolderFromID(dataRow["EntryID"].ToString(), dataRow["StoreID"].ToString()) != null
+                            && !dictionary.ContainsKey(dataRow["EntryID"].ToString()))
+                        {
+                            dictionary.Add(dataRow["EntryID"].ToString(), dataRow["StoreID"].ToString());
+                        }
+                    }
+                    catch (System.Runtime.InteropServices.COMException exc)
+                    {
+                        // The folder no longer exists or its store is not open: it is left out.
+                        Log.Error(exc);
                     }
                 }
                 return dictionary;

@@ -420,7 +420,15 @@ namespace Torratia
 
                     foreach (string entry in emailsInputFolder.Keys)
                     {
-                        folderName = ((NameSpace)ThisAddIn.application.Session).GetFolderFromID(entry).FolderPath;
+                        try
+                        {
+                            folderName = ((NameSpace)ThisAddIn.application.Session).GetFolderFromID(entry, emailsInputFolder[entry]).FolderPath;
+                        }
+                        catch (System.Runtime.InteropServices.COMException)
+                        {
+                            // A folder that no longer exists is not the one chosen.
+                            continue;
+                        }
                         if (lbInputMails.SelectedItem.ToString().Equals(folderName))
                         {
                             emailsInputFolder.Remove(entry);
@@ -478,7 +486,15 @@ namespace Torratia
                 {                  
                     foreach (string entry in emailsOutputFolder.Keys)
                     {
-                        folderName = ((NameSpace)ThisAddIn.application.Session).GetFolderFromID(entry).FolderPath;
+                        try
+                        {
+                            folderName = ((NameSpace)ThisAddIn.application.Session).GetFolderFromID(entry, emailsOutputFolder[entry]).FolderPath;
+                        }
+                        catch (System.Runtime.InteropServices.COMException)
+                        {
+                            // A folder that no longer exists is not the one chosen.
+                            continue;
+                        }
                         if (lbOutputMails.SelectedItem.ToString().Equals(folderName))
                         {
                             emailsOutputFolder.Remove(entry);

@@ -89,7 +89,24 @@ namespace Torratia
                 return text;
             }
 
-            return Regex.Replace(text, @"[^\u0009\u000A\u000D\u0020-\uD7FF\uE000-\uFFFD]", replacement);
+            // A character beyond the basic plane is a pair of surrogates, which XML carries; a surrogate alone is replaced.
+            return Regex.Replace(text, @"[^\u0009\u000A\u000D\u0020-\uFFFD]|[\uD800-\uDBFF](?![\uDC00-\uDFFF])|(?<![\uD800-\uDBFF])[\uDC00-\uDFFF]", replacement);
+        }
+
+        /// <summary>
+        /// The categories of an Outlook item (one text, the names separated by commas) with the category added once or
+        /// taken away; the other categories stay.
+        /// </summary>
+        public static string ChangeCategory(string categories, string category, bool add)
+        {
+            List<string> names = (categories ?? string.Empty).Split(',').Select(name => name.Trim())
+                .Where(name => name.Length > 0 && name != category).ToList();
+            if (add)
+            {
+                names.Add(category);
+            }
+
+            return string.Join(", ", names);
         }
 
         public static string ConvertCollectionToString(IEnumerable<string> collection)

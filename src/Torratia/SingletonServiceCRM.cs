@@ -131,11 +131,12 @@ namespace Torratia
 				password = Properties.Settings.Default.SugarPassword;
 			}
 
-			// TrustCert a security protocol
+			// TrustCert a security protocol: the certificate of the CRM's server is trusted, the others are checked
 			if (Properties.GUI.Default.cbTrustCert)
 			{
 				System.Net.ServicePointManager.ServerCertificateValidationCallback =
-				((sender, certificate, chain, sslPolicyErrors) => true);
+				((sender, certificate, chain, sslPolicyErrors) => sslPolicyErrors == System.Net.Security.SslPolicyErrors.None
+					|| (sender is System.Net.HttpWebRequest && ((System.Net.HttpWebRequest)sender).RequestUri.Host.Equals(new Uri(urlCRM).Host, StringComparison.OrdinalIgnoreCase)));
 				System.Net.ServicePointManager.Expect100Continue = true;
 				System.Net.ServicePointManager.SecurityProtocol = (System.Net.SecurityProtocolType)Enum.Parse(typeof(System.Net.SecurityProtocolType), Properties.GUI.Default.cbSecurityProtocol, true);
 			}

@@ -125,6 +125,17 @@ namespace Torratia.Tests
                 Assert.Equal(Ui.Lang("msgLicens_NO_LIC"), message);
                 Assert.True(GUI.Default.cbLDAP);
                 Assert.NotEqual(string.Empty, Settings.Default.LdapPassword);
+
+                // Only the LDAP key changed: the password box shows its placeholder, which is not the password.
+                string ldapPassword = Settings.Default.LdapPassword;
+                using (var again = new Configuration())
+                {
+                    Assert.Equal(Settings.Default.FakePassword, Ui.Get<TextBox>(again, "tbPassword").Text);
+                    Ui.Get<TextBox>(again, "tbLDAP").Text = "another-ldap-key";
+                    Ui.Call(again, "SaveLoginProperties");
+                }
+
+                Assert.Equal(ldapPassword, Settings.Default.LdapPassword);
             }
         }
 
@@ -221,6 +232,50 @@ namespace Torratia.Tests
         }
 
         [Fact]
+        public void MailFoldersDeletedInOutlookArePassedOverAndTheOthersStillRemoved()
+        {
+            string name = Guid.NewGuid().ToString("N").Substring(0, 8);
+            OutlookFolder goneIn = TestStore.Folder(fixture, "Gone in " + name, OlItemType.olMailItem);
+            OutlookFolder keptIn = TestStore.Folder(fixture, "Kept in " + name, OlItemType.olMailItem);
+            OutlookFolder goneOut = TestStore.Folder(fixture, "Gone out " + name, OlItemType.olMailItem);
+            OutlookFolder keptOut = TestStore.Folder(fixture, "Kept out " + name, OlItemType.olMailItem);
+            using (new SavedSettings())
+            {
+                using (var configuration = new Configuration())
+                {
+                    try
+                    {
+                        foreach (var pick in new[] { Tuple.Create(goneIn, "btnInAdd"), Tuple.Create(keptIn, "btnInAdd"), Tuple.Create(goneOut, "btnOutAdd"), Tuple.Create(keptOut, "btnOutAdd") })
+                        {
+                            fixture.Outlook.Session.PickFolderHook = () => pick.Item1;
+                            Ui.Click(configuration, pick.Item2);
+                        }
+                    }
+                    finally
+                    {
+                        fixture.Outlook.Session.PickFolderHook = null;
+                    }
+
+                    goneIn.Delete();
+                    goneOut.Delete();
+                    Ui.Get<ListBox>(configuration, "lbInputMails").SelectedItem = keptIn.FolderPath;
+                    Ui.Click(configuration, "btnInDel");
+                    Ui.Get<ListBox>(configuration, "lbOutputMails").SelectedItem = keptOut.FolderPath;
+                    Ui.Click(configuration, "btnOutDel");
+                }
+
+                Assert.DoesNotContain(keptIn.EntryID, Settings.Default.MailsInputFolders.Rows.Cast<DataRow>().Select(row => (string)row["EntryID"]));
+                Assert.DoesNotContain(keptOut.EntryID, Settings.Default.MailsOutputFolders.Rows.Cast<DataRow>().Select(row => (string)row["EntryID"]));
+                Assert.Contains(goneIn.EntryID, Settings.Default.MailsInputFolders.Rows.Cast<DataRow>().Select(row => (string)row["EntryID"]));
+                Assert.False(EmailHelper.GetDictionaryFromDataTable(Settings.Default.MailsInputFolders).ContainsKey(goneIn.EntryID));
+                using (var configuration = new Configuration())
+                {
+                    Assert.DoesNotContain(goneIn.FolderPath, Ui.Get<ListBox>(configuration, "lbInputMails").Items.Cast<string>());
+                }
+            }
+        }
+
+        [Fact]
         public void AFolderOfAnotherKindIsRefusedWithAWarning()
         {
             OutlookFolder tasks = TestStore.Folder(fixture, "Team tasks", OlItemType.olTaskItem);
@@ -264,15 +319,32 @@ namespace Torratia.Tests
         }
 
         [Fact]
+        public void TheAdminPasswordIsHashedWithTheAlgorithmSavedWithIt()
+        {
+            using (new SavedSettings())
+            using (var configuration = new Configuration())
+            {
+                // SHA-256 chosen, the question to delete the saved passwords not confirmed, an admin password set.
+                Assert.Equal(new[] { Ui.Lang("msgHashPrompt") }, Ui.MessageBoxTexts(() => Ui.Get<RadioButton>(configuration, "rbSHA").Checked = true));
+                Ui.Get<TextBox>(configuration, "tbAdminPassword").Text = "admin lock";
+                configuration.SaveGUISettings();
+
+                Assert.True(Settings.Default.UseSHA);
+                Assert.Equal(Configuration.GetSHA256Hash("admin lock"), Settings.Default.Hash);
+            }
+        }
+
+        [Fact]
         public void AWrongAdminPasswordKeepsTheConfigurationClosed()
         {
             using (new SavedSettings())
             {
-                Settings.Default.Hash = Configuration.GetMD5Hash("admin lock");
+                Settings.Default.Hash = Configuration.GetMD5Hash("zámek");
 
+                // Wrong in one accented letter only.
                 List<string> messages = Ui.MessageBoxTexts(() => ModalWindows.Handle<InsertPasswordWindow>(
                     () => fixture.Ribbon.btn_Konfigurace_Click(null),
-                    window => EnterPassword(window, "guess")));
+                    window => EnterPassword(window, "zúmek")));
 
                 Assert.Equal(new[] { Ui.Lang("err_wrong_admin_password") }, messages);
             }

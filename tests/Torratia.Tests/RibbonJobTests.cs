@@ -11,8 +11,9 @@ using Xunit;
 namespace Torratia.Tests
 {
     /// <summary>
-    /// The ribbon's jobs from an open e-mail's sender (job 8), synchronise all and the automatic synchronisation (job 16),
-    /// and the CRM's pages to create a task or a meeting (job 17), called as the ribbon calls them.
+    /// The ribbon's jobs from an open e-mail's sender (job 8) and from a contact card (job 5), synchronise all and the
+    /// automatic synchronisation (job 16), and the CRM's pages to create a task or a meeting (job 17), called as the ribbon
+    /// calls them.
     /// </summary>
     [Collection("AddIn")]
     public class RibbonJobTests : SynchronizationTestBase
@@ -144,6 +145,25 @@ namespace Torratia.Tests
         }
 
         [Fact]
+        public void TheContactCardOfAnAddressKeepsToOneOutlookContact()
+        {
+            string address = Unique("card").Replace(" ", ".") + "@example.org";
+            var card = new RibbonControl("ContextContactCardSync", new ContactCard(address));
+            for (int i = 0; i < 2; i++)
+            {
+                Assert.Equal(Ui.Lang("sConeOk"), ModalWindows.MessageText(() =>
+                {
+                    Fixture.Ribbon.ContextContactCardSync(card);
+                    PumpWhileTheRibbonWorks();
+                }));
+            }
+
+            OutlookContactItem contact = Assert.Single(Contacts.Contents.OfType<OutlookContactItem>(), item => item.Email1Address == address);
+            Assert.Equal(address, CrmGet("Contacts", CrmIdOf(contact), "email1")["email1"]);
+            contact.Delete();
+        }
+
+        [Fact]
         public void SynchroniseAllCarriesContactsMeetingsAndTasks()
         {
             OutlookContactItem contact = Contacts.CreateItem<OutlookContactItem>();
@@ -180,6 +200,42 @@ namespace Torratia.Tests
             Assert.Null(CrmIdOf(meeting));
             Assert.Empty(CrmFind("Meetings", "meetings.name = '" + meeting.Subject + "'", "id"));
             Assert.InRange(Settings.Default.AutomaticLastSynchronization, before, DateTime.Now);
+        }
+
+        [Fact]
+        public void TheAutomaticSynchronisationIsScheduledOnADayNotChosenAndForALongPeriod()
+        {
+            bool licence = ThisAddIn.licenceValidate;
+            try
+            {
+                // Behind the licence check; daily synchronisation on no day of the week, so not today.
+                ThisAddIn.licenceValidate = true;
+                GUI.Default.cbAutomat = true;
+                GUI.Default.cbAutMinutes = false;
+                GUI.Default.rbAutDaily = true;
+                GUI.Default.rbAutPeriod = false;
+                GUI.Default.cbAutPo = GUI.Default.cbAutUt = GUI.Default.cbAutSt = GUI.Default.cbAutCt = false;
+                GUI.Default.cbAutPa = GUI.Default.cbAutSo = GUI.Default.cbAutNe = false;
+                ThisAddIn.timer.Stop();
+
+                ThisAddIn.SetTimer(false);
+
+                Assert.True(ThisAddIn.IsTimerRunning());
+
+                // Every 30 days, set again as after each tick of the timer: more milliseconds than an int holds.
+                GUI.Default.rbAutDaily = false;
+                GUI.Default.rbAutPeriod = true;
+                GUI.Default.tbAutPerDays = "30";
+
+                ThisAddIn.StopTimer();
+
+                Assert.True(ThisAddIn.IsTimerRunning());
+            }
+            finally
+            {
+                ThisAddIn.licenceValidate = licence;
+                ThisAddIn.timer.Stop();
+            }
         }
 
         [Fact]

@@ -16,7 +16,7 @@ namespace Torratia.Tests
 {
     /// <summary>
     /// The ribbon: its XML against Ribbon's callbacks, the enable rules behind the licence check, the meeting status
-    /// drop-down, the deletion of CRM ids and the web links handed to the browser.
+    /// drop-down, the deletion of CRM ids, marking an open mail as synchronised and the web links handed to the browser.
     /// </summary>
     [Collection("AddIn")]
     public class RibbonTests
@@ -315,6 +315,28 @@ namespace Torratia.Tests
                 fixture.Outlook.OpenInspector(task).Close();
                 ((OutlookItem)mail).Delete();
                 task.Delete();
+            }
+        }
+
+        [Fact]
+        public void MarkingAnOpenMailAsSynchronisedKeepsItsOtherCategories()
+        {
+            OutlookMailItem mail = MailSamples.Received(fixture, "Categorised mail", "Cat Owner", "cat.owner@example.org");
+            mail.Categories = "Customer";
+            OutlookInspector inspector = fixture.Outlook.OpenInspector(mail);
+            try
+            {
+                // Under Mono both end in Marshal.FinalReleaseComObject's ArgumentException (README), after the mail is saved.
+                Assert.Throws<ArgumentException>(() => fixture.Ribbon.btn_SetSynch_one(new RibbonControl("btn_SetSynch_one", inspector)));
+                Assert.Equal("Customer, Synchronized", mail.Categories);
+
+                Assert.Throws<ArgumentException>(() => fixture.Ribbon.btn_UnsetSynch_one(new RibbonControl("btn_UnsetSynch_one", inspector)));
+                Assert.Equal("Customer", mail.Categories);
+            }
+            finally
+            {
+                fixture.Outlook.CloseInspector(inspector);
+                mail.Delete();
             }
         }
 

@@ -21,7 +21,7 @@ namespace Torratia.Tests
         {
             OutlookTaskItem task = Tasks.CreateItem<OutlookTaskItem>();
             task.Subject = Unique("Order anvils");
-            task.Body = "Ten of them";
+            task.Body = "Ten of them \U0001F4E6";
             task.StartDate = DateTime.Today.AddDays(1);
             task.DueDate = DateTime.Today.AddDays(5);
             task.Importance = OlImportance.olImportanceHigh;
@@ -34,7 +34,7 @@ namespace Torratia.Tests
             Assert.NotNull(crmId);
             var crmTask = CrmGet("Tasks", crmId, "name", "description", "status", "priority", "date_start", "date_due", "assigned_user_id");
             Assert.Equal(task.Subject, crmTask["name"]);
-            Assert.Equal("Ten of them", crmTask["description"]);
+            Assert.Equal("Ten of them \U0001F4E6", crmTask["description"]);
             Assert.Equal("In Progress", crmTask["status"]);
             Assert.Equal("High", crmTask["priority"]);
             Assert.Equal(CrmDate(DateTime.Today.AddDays(1)), crmTask["date_start"]);

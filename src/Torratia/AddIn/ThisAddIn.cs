@@ -32,7 +32,7 @@ namespace Torratia
         public static List<Items> items = null;
         public static Dictionary<string, ICollection<string>> contactIdDuplicity = new Dictionary<string, ICollection<string>>();
         public static Dictionary<string, string> countryCollection = new Dictionary<string, string>();
-        public static System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+        public static System.Timers.Timer timer = new System.Timers.Timer();
         public static System.Windows.Forms.Timer inspectorTimer = new System.Windows.Forms.Timer();
         public static bool licenceValidate = true;
         public static bool meetingIdSettingSet = false;
@@ -112,7 +112,9 @@ namespace Torratia
                                                        System.Reflection.Assembly.GetExecutingAssembly());
                 soapLicense = new License_server();
                 licenceValidate = false;
-                timer.Tick += new EventHandler(TimerEventProcessor);
+                timer.Elapsed += new ElapsedEventHandler(TimerEventProcessor);
+                // The status window is created on Outlook's thread: the timer and the synchronisation threads pass their texts to it.
+                StatusProvider.Instance.ClearStatus();
                 cul = Helper.GetCulture();
                 
 
@@ -563,6 +565,10 @@ namespace Torratia
                             StopTimer();
                     }
                 }
+                else
+                {
+                    StopTimer();
+                }
             }
             else
             {
@@ -619,7 +625,7 @@ namespace Torratia
                         {
                             DateTime localDate = DateTime.Now.Date;
                             var newS = localDate.AddDays(syncDays) - DateTime.Now;
-                            timer.Interval = (int)newS.TotalMilliseconds;
+                            timer.Interval = Math.Min(newS.TotalMilliseconds, int.MaxValue);
                             timer.Start();
                         }
                     }

@@ -146,7 +146,7 @@ namespace Torratia
 
         private void tbPassword_Leave(object sender, EventArgs e)
         {
-            if (cbLDAP.Checked)
+            if (cbLDAP.Checked && !tbPassword.Text.Equals(Settings.Default.FakePassword))
             {
                 Settings.Default.LdapPassword = GetLdapPassword(GUI.Default.tbLDAP);
             }

@@ -131,6 +131,15 @@ namespace OfficeStandIn
             return folder;
         }
 
+        /// <summary>Deletes the folder for good (Outlook's MAPIFolder.Delete, then emptying Deleted Items): its id no longer resolves.</summary>
+        public void Delete()
+        {
+            lock (this.session.SyncRoot)
+            {
+                this.parent.folders.Remove(this);
+            }
+        }
+
         /// <summary>A new unsaved item of this folder (Items.Add): EntryID null, not in the folder until Save.</summary>
         public OutlookItem CreateItem(OlItemType type)
         {

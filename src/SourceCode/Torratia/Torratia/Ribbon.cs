@@ -855,10 +855,15 @@ namespace Torratia
                             return;
                         }
 
-                        exContactItem = folder.Items.Add(OlItemType.olContactItem);
-                        exContactItem.Email1Address = card.Address;
-                        exContactItem.LastName = card.Address.Split('@').First();
-                        exContactItem.Save();
+                        // The contact of the address, when it is already in the folder; else a new one.
+                        exContactItem = folder.Items.Find(string.Format("[Email1Address] = '{0}'", card.Address.Replace("'", "''"))) as ContactItem;
+                        if (exContactItem == null)
+                        {
+                            exContactItem = folder.Items.Add(OlItemType.olContactItem);
+                            exContactItem.Email1Address = card.Address;
+                            exContactItem.LastName = card.Address.Split('@').First();
+                            exContactItem.Save();
+                        }
                     }
 
                     if (exContactItem != null)
@@ -917,10 +922,15 @@ namespace Torratia
                             return;
                         }
 
-                        exContactItem = folder.Items.Add(OlItemType.olContactItem);
-                        exContactItem.Email1Address = card.Address;
-                        exContactItem.LastName = card.Address.Split('@').First();
-                        exContactItem.Save();
+                        // The contact of the address, when it is already in the folder; else a new one.
+                        exContactItem = folder.Items.Find(string.Format("[Email1Address] = '{0}'", card.Address.Replace("'", "''"))) as ContactItem;
+                        if (exContactItem == null)
+                        {
+                            exContactItem = folder.Items.Add(OlItemType.olContactItem);
+                            exContactItem.Email1Address = card.Address;
+                            exContactItem.LastName = card.Address.Split('@').First();
+                            exContactItem.Save();
+                        }
                     }
 
                     if (exContactItem != null)
@@ -1540,7 +1550,7 @@ namespace Torratia
                             mailItem.UserProperties.Add("SYNC", OlUserPropertyType.olText);
                         }
 
-                        mailItem.Categories = labelName;
+                        mailItem.Categories = Helper.ChangeCategory(mailItem.Categories, labelName, true);
 
                         try
                         {
@@ -1587,7 +1597,7 @@ namespace Torratia
                             userProperty.Delete();
                         }
 
-                        mailItem.Categories = string.Empty;
+                        mailItem.Categories = Helper.ChangeCategory(mailItem.Categories, "Synchronized", false);
 
                         try
                         {
@@ -1660,7 +1670,7 @@ namespace Torratia
                 mailItem.UserProperties.Add("SYNC", OlUserPropertyType.olText);
             }
 
-            mailItem.Categories = labelName;
+            mailItem.Categories = Helper.ChangeCategory(mailItem.Categories, labelName, true);
 
             try
             {
@@ -1720,7 +1730,7 @@ namespace Torratia
                     userProperty.Delete();
                 }
 
-                mailItem.Categories = string.Empty;
+                mailItem.Categories = Helper.ChangeCategory(mailItem.Categories, "Synchronized", false);
 
                 try
                 {

@@ -393,7 +393,7 @@ namespace Torratia
                 if (this.cbLDAP.Checked)
                 {
                     HashAlgorithm hashType;
-                    if (Settings.Default.UseSHA)
+                    if (rbSHA.Checked)
                     {
                         hashType = new SHA256CryptoServiceProvider();
                     }
@@ -414,12 +414,16 @@ namespace Torratia
 
                         GUI.Default.tbLDAP = bldr.ToString();
 
-                        Settings.Default.LdapPassword = this.GetLdapPassword(GUI.Default.tbLDAP);
+                        // Only a password typed in the box can be encrypted, not its placeholder.
+                        if (!tbPassword.Text.Equals(Settings.Default.FakePassword))
+                        {
+                            Settings.Default.LdapPassword = this.GetLdapPassword(GUI.Default.tbLDAP);
+                        }
                     }
                 }
                 if (!tbPassword.Text.Equals(Settings.Default.FakePassword))
                 {
-                    Settings.Default.SugarPassword = Settings.Default.UseSHA ? GetSHA256Hash(tbPassword.Text) : GetMD5Hash(tbPassword.Text);
+                    Settings.Default.SugarPassword = rbSHA.Checked ? GetSHA256Hash(tbPassword.Text) : GetMD5Hash(tbPassword.Text);
                 }
                 Settings.Default.SugarUrl = this.tbUrlCRM.Text;
                 Settings.Default.SugarUrlFront = this.tbUrlFront.Text;
@@ -485,7 +489,7 @@ namespace Torratia
             {
                 MD5 md5Hash = MD5.Create();
 
-                byte[] bytes = Encoding.ASCII.GetBytes(text);
+                byte[] bytes = Encoding.UTF8.GetBytes(text);
                 byte[] data = md5Hash.ComputeHash(bytes);
 
                 // Create a new Stringbuilder to collect the bytes
@@ -511,7 +515,7 @@ namespace Torratia
             {
                 using (var sha256 = new SHA256CryptoServiceProvider())
                 {
-                    byte[] bytes = Encoding.ASCII.GetBytes(text);
+                    byte[] bytes = Encoding.UTF8.GetBytes(text);
                     byte[] data = sha256.ComputeHash(bytes);
 
                     // Create a new Stringbuilder to collect the bytes

@@ -286,7 +286,16 @@ lblUrlFront.Visible = false;
             {
                 foreach (DataRow emailRow in dataTable.Rows)
                 {
-                    Microsoft.Office.Interop.Outlook.Folder emailFolder = ThisAddIn.application.Session.GetFolderFromID(emailRow["EntryID"].ToString()) as Microsoft.Office.Interop.Outlook.Folder;
+                    Microsoft.Office.Interop.Outlook.Folder emailFolder = null;
+                    try
+                    {
+                        emailFolder = ThisAddIn.application.Session.GetFolderFromID(emailRow["EntryID"].ToString(), emailRow["StoreID"].ToString()) as Microsoft.Office.Interop.Outlook.Folder;
+                    }
+                    catch (System.Runtime.InteropServices.COMException ex)
+                    {
+                        // The folder no longer exists or its store is not open: it is not listed.
+                        Log.Error(ex);
+                    }
                     if (emailFolder != null && !emailsFolder.ContainsKey(emailFolder.EntryID))
                     {
                         listBox.Items.Add(emailFolder.FolderPath);
@@ -302,6 +311,7 @@ lblUrlFront.Visible = false;
             RegistryKey registry = Registry.LocalMachine.OpenSubKey("SOFTWARE\\WOW6432Node\\Clients\\StartMenuInternet");
             if (registry == null) { registry = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Clients\\StartMenuInternet"); }
             string[] subKeyNames = registry != null ? registry.GetSubKeyNames() : new string[0];
+            registry?.Dispose();
             cbBrowser.Items.Clear();
 
             int _comboBoxIndex = -1;
@@ -478,7 +488,7 @@ lblUrlFront.Visible = false;
                 if (!tbAdminPassword.Text.Equals(Properties.Settings.Default.FakePassword))
                 {
                     Properties.Settings.Default.Hash =
-                        Properties.Settings.Default.UseSHA
+                        rbSHA.Checked
                         ? GetSHA256Hash(tbAdminPassword.Text)
                         : GetMD5Hash(tbAdminPassword.Text);
                 }

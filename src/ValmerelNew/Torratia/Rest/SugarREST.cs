@@ -81,14 +81,13 @@ namespace Torratia
 
             request.AddParameter("rest_data", methodParams, ParameterType.GetOrPost); 
             var response = client.Post(request);
-            var content = JObject.Parse(response.Content);
 
             if (!response.IsSuccessful) 
             {
-                throw new HttpException((int)response.StatusCode, response.StatusDescription + ": " + content["description"]);
+                throw new HttpException((int)response.StatusCode, response.StatusDescription + ": " + (response.ErrorMessage ?? response.Content));
             }
             
-            return content;
+            return JObject.Parse(response.Content);
         }
     }
 }
