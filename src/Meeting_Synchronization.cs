@@ -139,7 +139,7 @@ namespace Torratia
                 {
                     if (ev.name_value_list == null || ( GUI.Default.cbMeetingCustomIds && ev.name_value_list.Length != 4 ) || ( !GUI.Default.cbMeetingCustomIds && ev.name_value_list.Length != 3 ))
                         throw new Exception(string.Format("SOAP result has invalid structure. Should return {0} attributes, but returned {1} attributes.",
-                            select_fields != null ? select_fields.Length : 0, ev.name_value_list.Length));
+                            select_fields != null ? select_fields.Length : 0, ev.name_value_list != null ? ev.name_value_list.Length : 0));
 
                     var synchroItem = new MeetingSynchronizationObject(this.timeDifference);
                     foreach (name_value name_value in ev.name_value_list)
@@ -224,7 +224,7 @@ namespace Torratia
                 {
                     if (ev.name_value_list == null || ( GUI.Default.cbMeetingCustomIds && ev.name_value_list.Length != 5 ) || ( !GUI.Default.cbMeetingCustomIds && ev.name_value_list.Length != 4 ))
                         throw new Exception(string.Format("SOAP result has invalid structure. Should return {0} attributes, but returned {1} attributes.",
-                            select_fields != null ? select_fields.Length : 0, ev.name_value_list.Length));
+                            select_fields != null ? select_fields.Length : 0, ev.name_value_list != null ? ev.name_value_list.Length : 0));
 
                     var synchroItem = new MeetingSynchronizationObject(this.timeDifference);
                     foreach (name_value name_value in ev.name_value_list)
@@ -621,6 +621,7 @@ namespace Torratia
                 if (File.Exists(fileName))
                 {
                     string[] deletedMeetings = File.ReadAllLines(fileName);
+                    List<string> failedRows = new List<string>();
                     if (deletedMeetings != null)
                     {
                         foreach (string item in deletedMeetings)
@@ -683,12 +684,21 @@ namespace Torratia
                                     catch (Exception ex)
                                     {
                                         Log.Error($"Error while deleting meeting with crmId {crmId}, EntryID {outlookId}", ex);
+                                        failedRows.Add(item);
                                     }
                                 }
                             }
                         }
                     }
-                    File.Delete(fileName);
+                    if (failedRows.Count > 0)
+                    {
+                        // Tried again by the next synchronization.
+                        File.WriteAllLines(fileName, failedRows);
+                    }
+                    else
+                    {
+                        File.Delete(fileName);
+                    }
                 }
             }
             catch (Exception ex)
@@ -774,7 +784,7 @@ namespace Torratia
 
                 if (!string.IsNullOrEmpty(organizerId))
                 {
-                    organizerId.TrimStart('{').TrimEnd('}');
+                    organizerId = organizerId.TrimStart('{').TrimEnd('}');
                 }
 
                 if (GUI.Default.cbMeetingCustomIds
@@ -1177,7 +1187,7 @@ namespace Torratia
                 toDate = toDate.AddHours(appointment.Start.Hour);
                 toDate = toDate.AddMinutes(appointment.Start.Minute);
                 toDate = toDate.AddSeconds(appointment.Start.Second);
-                meeting.Add(Helper.Get_name_value("repeat_until", pattern.EndTime, true));
+                meeting.Add(Helper.Get_name_value("repeat_until", pattern.PatternEndDate, false));
             }
             else
             {
@@ -1207,6 +1217,8 @@ namespace Torratia
                 if (string.IsNullOrEmpty(reqID))
                 {
                     reqID = id;
+                    // The other occurrences are new records of the same series.
+                    meeting.Remove(meeting.FirstOrDefault(field => field.name == "id"));
                     meeting.Add(Helper.Get_name_value("repeat_parent_id", reqID));
                     meeting.Add(Helper.Get_name_value("recurring_source", "Sugar"));
                 }

@@ -400,6 +400,7 @@ namespace Torratia
                             crmId = new Guid(crm_contact_id);
                             crmContact.Add(Helper.Get_name_value("id", crm_contact_id));
                             contact.UserProperties["CRMID"].Value = crm_contact_id;
+                            contact.Save();
                             Log.DebugFormat("Contact {0} updated by existing crm id {1} found by email {2}.", contact.EntryID, crm_contact_id, contact.Email1Address);
                         }
                     }
@@ -691,6 +692,7 @@ namespace Torratia
             link_name_to_fields_array[] link_name_to_fields_arrays = new link_name_to_fields_array[] {};
 
             StringBuilder queryContacts = new StringBuilder();
+            queryContacts.AppendFormat("contacts.id IN ({0})", Helper.ConvertCollectionToString(itemIds));
 
             // Get entries result.
             get_entry_result_version2 contacts = null;
@@ -716,7 +718,7 @@ namespace Torratia
             {
                 if (contacts.entry_list[0].name_value_list == null || contacts.entry_list[0].name_value_list.Length != 27)
                 {
-                    throw new Exception(string.Format("SOAP result has invalid structure. Should return {0} attributes, but returned {1} attributes.", selectFields.Length, contacts.entry_list[0].name_value_list.Length));
+                    throw new Exception(string.Format("SOAP result has invalid structure. Should return {0} attributes, but returned {1} attributes.", selectFields.Length, contacts.entry_list[0].name_value_list != null ? contacts.entry_list[0].name_value_list.Length : 0));
                 }
             }
             Log.InfoFormat("Read {0} contacts from CRM.", contacts.entry_list.Length);
@@ -1202,7 +1204,7 @@ namespace Torratia
                 {
                     if (cont.name_value_list == null || cont.name_value_list.Length != 2)
                     {
-                        throw new Exception(string.Format("SOAP result has invalid structure. Should return {0} attributes, but returned {1} attributes.", selectFields.Length, cont.name_value_list.Length));
+                        throw new Exception(string.Format("SOAP result has invalid structure. Should return {0} attributes, but returned {1} attributes.", selectFields.Length, cont.name_value_list != null ? cont.name_value_list.Length : 0));
                     }
 
                     SynchronizationObject synchroItem = new SynchronizationObject(this.timeDifference);
@@ -1256,9 +1258,10 @@ namespace Torratia
                     }
 
                     // Sort data before filtering. It's important for DAV.
-                    Folder.Items.Sort("[CreationTime]", Type.Missing);
+                    Items folderItems = Folder.Items;
+                    folderItems.Sort("[CreationTime]", Type.Missing);
 
-                    Items filteredItems = Folder.Items.Restrict(filter);
+                    Items filteredItems = folderItems.Restrict(filter);
 
                     Log.DebugFormat("Filtering outlook contact with definition: {0}, records: {1}", filter, filteredItems != null ? filteredItems.Count : 0);
                     #endregion 
@@ -1326,6 +1329,7 @@ namespace Torratia
             catch (System.Exception e)
             {
                 Log.Error(e.Message);
+                throw e;
             }
         }
     

@@ -1,5 +1,7 @@
+using System;
 using System.Linq;
 using System.Threading;
+using Microsoft.Office.Interop.Outlook;
 using OfficeStandIn;
 using Xunit;
 
@@ -89,6 +91,40 @@ namespace Torratia.Tests
         }
 
         [Fact]
+        public void OnlyTheCrmContactsChangedSinceTheLastSynchronizationAreWrittenIntoOutlook()
+        {
+            string unchangedId = NewCrmContact("Unchanged");
+            string changedId = NewCrmContact("Changed");
+            Fixture.Ribbon.ContactsSynchronize();
+            OutlookContactItem unchanged = FindByCrmId<OutlookContactItem>(Contacts, unchangedId);
+            DateTime written = unchanged.LastModificationTime;
+
+            Thread.Sleep(1100);
+            CrmSet("Contacts", "id", changedId, "title", "Changed in the CRM");
+            Fixture.Ribbon.ContactsSynchronize();
+
+            Assert.Equal("Changed in the CRM", FindByCrmId<OutlookContactItem>(Contacts, changedId).JobTitle);
+            Assert.Equal(written, unchanged.LastModificationTime);
+        }
+
+        [Fact]
+        public void AContactWhoseCrmIdCannotBeReadStopsTheSynchronizationSoThatNoLaterChangeIsLost()
+        {
+            OutlookContactItem earlier = NewContact("Earlier", false);
+            OutlookContactItem unreadable = NewContact("Unreadable", true);
+            OutlookContactItem later = NewContact("Later", false);
+            Thread.Sleep(1100);
+            earlier.JobTitle = "Changed after the others";
+            earlier.Save();
+
+            Fixture.Ribbon.ContactsSynchronize();
+            unreadable.Delete();
+            Fixture.Ribbon.ContactsSynchronize();
+
+            Assert.NotNull(CrmIdOf(later));
+        }
+
+        [Fact]
         public void AnOutlookContactWithTheAddressOfACrmContactIsJoinedToIt()
         {
             string address = Unique("jan").Replace(" ", ".") + "@neruda.example.cz";
@@ -135,6 +171,28 @@ namespace Torratia.Tests
             Assert.Equal(contact.LastName, crmContact["last_name"]);
             Assert.Equal("karel@capek.example.cz", crmContact["email1"]);
             Assert.Null(CrmIdOf(other));
+        }
+
+        /// <summary>A saved Outlook contact; withEmptyCrmId: with the CRMID property, left empty.</summary>
+        private OutlookContactItem NewContact(string lastName, bool withEmptyCrmId)
+        {
+            OutlookContactItem contact = Contacts.CreateItem<OutlookContactItem>();
+            contact.LastName = Unique(lastName);
+            if (withEmptyCrmId)
+            {
+                contact.UserProperties.Add("CRMID", OlUserPropertyType.olText, true, Type.Missing);
+            }
+
+            contact.Save();
+            return contact;
+        }
+
+        /// <summary>A CRM contact on the user's synchronisation list.</summary>
+        private static string NewCrmContact(string lastName)
+        {
+            string crmId = CrmSet("Contacts", "last_name", Unique(lastName), "assigned_user_id", AddInFixture.UserId);
+            CrmRelate("Users", AddInFixture.UserId, "contacts_sync", crmId);
+            return crmId;
         }
     }
 }

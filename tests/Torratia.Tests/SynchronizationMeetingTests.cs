@@ -113,6 +113,35 @@ namespace Torratia.Tests
         }
 
         [Fact]
+        public void AMeetingMadeRecurringIsItsFirstOccurrenceInTheCrmAndTheOtherOccurrencesRepeatIt()
+        {
+            DateTime start = DateTime.Today.AddDays(2).AddHours(8);
+            OutlookAppointmentItem appointment = Calendar.CreateItem<OutlookAppointmentItem>();
+            appointment.Subject = Unique("Daily stand-up");
+            appointment.Start = start;
+            appointment.Save();
+            Fixture.Ribbon.MeetingsSynchronize();
+            string crmId = CrmIdOf(appointment);
+            Assert.NotNull(crmId);
+
+            OutlookRecurrencePattern pattern = (OutlookRecurrencePattern)appointment.GetRecurrencePattern();
+            pattern.RecurrenceType = OlRecurrenceType.olRecursDaily;
+            pattern.PatternEndDate = start.Date.AddDays(2);
+            appointment.Save();
+            // Outlook's Restrict compares dates to the minute: the last synchronisation is dated back, so that the change is seen.
+            Settings.Default.MeetingsLastSynchronizationDateInOutlook = Settings.Default.MeetingsLastSynchronizationDateInOutlook.AddMinutes(-2);
+            Fixture.Ribbon.MeetingsSynchronize();
+
+            var meeting = CrmGet("Meetings", crmId, "date_start", "repeat_type", "repeat_until", "repeat_parent_id");
+            Assert.Equal(CrmDate(start), meeting["date_start"]);
+            Assert.Equal("Daily", meeting["repeat_type"]);
+            Assert.Equal(start.Date.AddDays(2).ToString("yyyy-MM-dd"), meeting["repeat_until"]);
+            Assert.True(string.IsNullOrEmpty(meeting["repeat_parent_id"]));
+            Assert.Equal(new[] { CrmDate(start.AddDays(1)), CrmDate(start.AddDays(2)) },
+                CrmFind("Meetings", "meetings.repeat_parent_id = '" + crmId + "'", "date_start").Select(m => m["date_start"]).OrderBy(d => d));
+        }
+
+        [Fact]
         public void AMeetingKnownInTheCrmByItsCustomIdIsJoinedToIt()
         {
             GUI.Default.cbMeetingCustomIds = true;

@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using Microsoft.Office.Interop.Outlook;
 using OfficeStandIn;
 using Xunit;
@@ -84,6 +85,34 @@ namespace Torratia.Tests
         }
 
         [Fact]
+        public void ATaskWhoseDeletionInTheCrmFailsIsDeletedThereByTheNextSynchronization()
+        {
+            OutlookTaskItem deletedInCrm = TaskStartingTomorrow("Deleted in the CRM");
+            OutlookTaskItem task = TaskStartingTomorrow("Deleted in Outlook");
+            Fixture.Ribbon.TasksSynchronize();
+            string crmId = CrmIdOf(task);
+
+            Thread.Sleep(1100);
+            CrmSet("Tasks", "id", CrmIdOf(deletedInCrm), "deleted", "1");
+            task.Delete();
+            // The CRM session ends (as on a network failure) when the synchronisation deletes the task deleted in the CRM.
+            MAPIFolderEvents_12_BeforeItemMoveEventHandler sessionEnds = (object item, MAPIFolder moveTo, ref bool cancel) => SingletonServiceCRM.Instance.Logout();
+            Tasks.BeforeItemMove += sessionEnds;
+            try
+            {
+                Fixture.Ribbon.TasksSynchronize();
+            }
+            finally
+            {
+                Tasks.BeforeItemMove -= sessionEnds;
+            }
+
+            Fixture.Ribbon.TasksSynchronize();
+
+            Assert.Single(CrmFind("Tasks", "tasks.id = '" + crmId + "'", true, "id"));
+        }
+
+        [Fact]
         public void OneTaskIsSynchronizedAlone()
         {
             OutlookTaskItem other = Tasks.CreateItem<OutlookTaskItem>();
@@ -102,6 +131,15 @@ namespace Torratia.Tests
             Assert.Equal(task.Subject, crmTask["name"]);
             Assert.Equal("Completed", crmTask["status"]);
             Assert.Null(CrmIdOf(other));
+        }
+
+        private OutlookTaskItem TaskStartingTomorrow(string subject)
+        {
+            OutlookTaskItem task = Tasks.CreateItem<OutlookTaskItem>();
+            task.Subject = Unique(subject);
+            task.StartDate = DateTime.Today.AddDays(1);
+            task.Save();
+            return task;
         }
     }
 }

@@ -525,7 +525,7 @@ namespace Torratia
                     if ((entry.name_value_list == null) || (entry.name_value_list.Length != 2))
                     {
                         throw new Exception(string.Format("SOAP result has invalid structure. Should return {0} attributes, but returned {1} attributes.",
-                            selectedItems != null ? selectedItems.Length : 0, entry.name_value_list.Length));
+                            selectedItems != null ? selectedItems.Length : 0, entry.name_value_list != null ? entry.name_value_list.Length : 0));
                     }
 
                     var synchroItem = new SynchronizationObject(this.timeDifference);
@@ -608,7 +608,7 @@ namespace Torratia
                     if ((entry.name_value_list == null) || (entry.name_value_list.Length != 3))
                     {
                         throw new Exception(string.Format("SOAP result has invalid structure. Should return {0} attributes, but returned {1} attributes.",
-                            select_field_list != null ? select_field_list.Length : 0, entry.name_value_list.Length));
+                            select_field_list != null ? select_field_list.Length : 0, entry.name_value_list != null ? entry.name_value_list.Length : 0));
                     }
 
                     var synchroItem = new SynchronizationObject(this.timeDifference);
@@ -684,12 +684,13 @@ namespace Torratia
                         filterDef = string.Format("[LastModificationTime] > '{0}'", this.synchronizeOutlookFrom.ToString("g"));
                     }
 
-                    this.Folder.Items.IncludeRecurrences = true;
+                    var folderItems = this.Folder.Items;
+                    folderItems.IncludeRecurrences = true;
 
                     // Set items sorting by start date.
-                    this.Folder.Items.Sort("[StartDate]");
+                    folderItems.Sort("[StartDate]");
 
-                    var outlookTasks = this.Folder.Items.Restrict(filterDef);
+                    var outlookTasks = folderItems.Restrict(filterDef);
                     Log.DebugFormat("Filtering outlook task with definition: {0}, records: {1}", filterDef, outlookTasks != null ? outlookTasks.Count : 0);
                     if (outlookTasks != null)
                     {
@@ -770,7 +771,7 @@ namespace Torratia
                         {
                             try
                             {
-                                if ((task.StartDate.ToUniversalTime() > this.synchronizeOutlookFrom) && item.LastModifiedInCrm > task.LastModificationTime.ToUniversalTime())
+                                if ((task.StartDate > this.synchronizeOutlookFrom) && item.LastModifiedInCrm > task.LastModificationTime.ToUniversalTime())
                                 {
                                     // Logs deleted tasks.
                                     StatusProvider.Instance.AddStatusText("sTremoveSpecificOutlook", task.Subject, task.LastModificationTime.Date.ToString());
@@ -842,6 +843,7 @@ namespace Torratia
                 if (System.IO.File.Exists(path))
                 {
                     var outlooks_tasks = System.IO.File.ReadAllLines(path);
+                    var failedRows = new List<string>();
 
                     if (outlooks_tasks != null)
                     {
@@ -908,13 +910,22 @@ namespace Torratia
                                     catch (Exception ex)
                                     {
                                         Log.Error(string.Format("Error while deleting task with crmId {0}, EntryID {1}", crmId, outlookId), ex);
+                                        failedRows.Add(row);
                                     }
                                 }
                             }
                         }
                     }
 
-                    System.IO.File.Delete(path);
+                    if (failedRows.Count > 0)
+                    {
+                        // Tried again by the next synchronization.
+                        System.IO.File.WriteAllLines(path, failedRows);
+                    }
+                    else
+                    {
+                        System.IO.File.Delete(path);
+                    }
                 }
             }
             catch (Exception ex)
