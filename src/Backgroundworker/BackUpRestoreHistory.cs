@@ -19,10 +19,17 @@ namespace Torratia
             {
                 foreach (DataRow dataRow in dataTable.Rows)
                 {
-                    if (ThisAddIn.application.Session.GetFolderFromID(dataRow["EntryID"].ToString(), Type.Missing) != null
-                        && !dictionary.ContainsKey(dataRow["EntryID"].ToString()))
+                    try
                     {
-                        dictionary.Add(dataRow["EntryID"].ToString(), dataRow["StoreID"].ToString());
+                        if (ThisAddIn.application.Session.GetFolderFromID(dataRow["EntryID"].ToString(), Type.Missing) != null
+                            && !dictionary.ContainsKey(dataRow["EntryID"].ToString()))
+                        {
+                            dictionary.Add(dataRow["EntryID"].ToString(), dataRow["StoreID"].ToString());
+                        }
+                    }
+                    catch (System.Runtime.InteropServices.COMException)
+                    {
+                        // The folder was deleted or moved: it is left out.
                     }
                 }
                 return dictionary;

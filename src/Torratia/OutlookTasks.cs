@@ -19,7 +19,15 @@ namespace Torratia
                 return;
             }
 
-            var taskFolder = ThisAddIn.application.Session.GetFolderFromID(Properties.Settings.Default.OLtasksEntryID) as Folder;
+            Folder taskFolder = null;
+            try
+            {
+                taskFolder = ThisAddIn.application.Session.GetFolderFromID(Properties.Settings.Default.OLtasksEntryID) as Folder;
+            }
+            catch (System.Runtime.InteropServices.COMException)
+            {
+                // Not set, or the folder is no longer there: handled below.
+            }
             if (taskFolder == null)
             {
                 Log.Error("Task folder in outlook not set");
@@ -130,22 +138,25 @@ namespace Torratia
         {
             if (attachments != null && attachments.Count > 0)
             {
-                try
+                foreach (Attachment item in attachments)
                 {
-                    foreach (Attachment item in attachments)
+                    string filePath = Path.Combine(Path.GetTempPath(), MakeValidFileName(item.FileName));
+                    try
                     {
-                        string filePath = Path.Combine(Path.GetTempPath(), MakeValidFileName(item.FileName));
                         item.SaveAsFile(filePath);
                         InsertTaskNoteToCrm(crmTaskId, userId, item.FileName, filePath);
+                    }
+                    catch (System.Exception ex)
+                    {
+                        Log.Error("Error while import task attachment to crm.", ex);
+                    }
+                    finally
+                    {
                         if (File.Exists(filePath))
                         {
                             File.Delete(filePath);
                         }
                     }
-                }
-                catch (System.Exception ex)
-                {
-                    Log.Error("Error while import task attachment to crm.", ex);
                 }
             }
         }
@@ -161,6 +172,10 @@ namespace Torratia
             nvl.Add(Helper.Get_name_value("date_entered", DateTime.UtcNow,true));
 
             new_set_entry_result setEntryResultNote = SingletonServiceCRM.Instance.SetEntry(Properties.Settings.Default.SugarSessionID, ModuleType.Notes.ToString(), nvl.ToArray());
+            if (setEntryResultNote == null)
+            {
+                return;
+            }
 
             attachment.id = setEntryResultNote.id;
             attachment.filename = fileName;

@@ -18,6 +18,8 @@ namespace Torratia
     {
         private DateTime _synchronizateFrom;
 
+        private bool _someEmailFailed;
+
         private static ILog Log = LogManager.GetLogger(typeof(EmailSynchronization));
 
         public EmailSynchronization()
@@ -196,7 +198,11 @@ namespace Torratia
                 StatusProvider.Instance.AddStatusText("sMailsynchFinished");
 
 
-                Properties.Settings.Default.EmailsLastSynchronization = lastSynchronization;
+                // A mail that failed is tried again from the same date by the next synchronization.
+                if (!_someEmailFailed)
+                {
+                    Properties.Settings.Default.EmailsLastSynchronization = lastSynchronization;
+                }
                 Log.DebugFormat("Next emails synchronization from {0} in local time.",
                     Properties.Settings.Default.EmailsLastSynchronization);
 
@@ -282,6 +288,11 @@ namespace Torratia
                         var att = email.Attachments.Cast<Attachment>().ToArray();
                         ImportMailAttachmentToCrmNote(att, response.id);
                     }
+
+                    if (email.ReceivedTime > receivedTimeOfLastSynchronizedEmail)
+                    {
+                        receivedTimeOfLastSynchronizedEmail = email.ReceivedTime;
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -290,7 +301,7 @@ namespace Torratia
                         ex);
                     StatusProvider.Instance.AddStatusText("err_sync_out_email", email.Subject, email.CreationTime,
                         (email.Sender != null ? Helper.GetEmailAddress(email.Sender) : email.SenderEmailAddress));
-                    throw ex;
+                    _someEmailFailed = true;
                 }
             }
             return receivedTimeOfLastSynchronizedEmail;
@@ -304,11 +315,17 @@ namespace Torratia
             {
                 foreach (DataRow row in dataTable.Rows)
                 {
-
-                    if ((Folder)ThisAddIn.application.Session.GetFolderFromID(row["EntryID"].ToString()) != null)
+                    try
                     {
-                        if (!folders.ContainsKey(row["EntryID"].ToString()))
-                            folders.Add(row["EntryID"].ToString(), row["StoreID"].ToString());
+                        if ((Folder)ThisAddIn.application.Session.GetFolderFromID(row["EntryID"].ToString()) != null)
+                        {
+                            if (!folders.ContainsKey(row["EntryID"].ToString()))
+                                folders.Add(row["EntryID"].ToString(), row["StoreID"].ToString());
+                        }
+                    }
+                    catch (System.Runtime.InteropServices.COMException)
+                    {
+                        // The folder was deleted or moved: it is left out.
                     }
                 }
             }
@@ -485,7 +502,14 @@ namespace Torratia
                     {
                         ThisAddIn.application.Session.Categories.Add(categoryName, OlCategoryColor.olCategoryColorGreen);
                     }
-                    mailItem.Categories = categoryName;
+                    if (string.IsNullOrEmpty(mailItem.Categories))
+                    {
+                        mailItem.Categories = categoryName;
+                    }
+                    else if (!mailItem.Categories.Contains(categoryName))
+                    {
+                        mailItem.Categories += Helper.GetDelimiter() + " " + categoryName;
+                    }
 
                     if (syncProperty == null)
                     {
@@ -625,6 +649,10 @@ namespace Torratia
                 try
                 {
                     var response = SingletonServiceCRM.Instance.SetEntry(Properties.Settings.Default.SugarSessionID, ModuleType.Notes.ToString(), namValueListToSet.ToArray());
+                    if (response == null)
+                    {
+                        continue;
+                    }
 
                     note.id = response.id;
                     note.filename = attachment.FileName;

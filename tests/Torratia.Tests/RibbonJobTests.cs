@@ -1,4 +1,6 @@
 using System;
+using System.Data;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -183,6 +185,44 @@ namespace Torratia.Tests
         }
 
         [Fact]
+        public void TheAutomaticSynchronisationArchivesTheMailsOfTheChosenFoldersThatStillExistKeepingTheirCategories()
+        {
+            OutlookFolder folder = MailFolderOfTheAutomaticSynchronisation();
+            OutlookMailItem mail = MailIn(folder, "Invoice");
+            mail.Categories = "Customer";
+            mail.Save();
+
+            Fixture.Ribbon.AutomaticSync_Start();
+
+            Assert.NotNull(mail.UserProperties.Find("CRMID"));
+            Assert.Contains("Customer", mail.Categories);
+            Assert.Contains(Ui.Lang("lblCategorySyncName"), mail.Categories);
+        }
+
+        [Fact]
+        public void AMailThatCannotBeArchivedDoesNotStopTheAutomaticSynchronisationOfTheOthers()
+        {
+            OutlookFolder folder = MailFolderOfTheAutomaticSynchronisation();
+            string attachment = Unique("blocked").Replace(" ", "-") + ".pdf";
+            OutlookMailItem failing = MailIn(folder, "Blocked attachment");
+            ((OutlookAttachments)failing.Attachments).AddContent(attachment, new byte[] { 1 });
+            failing.Save();
+            OutlookMailItem next = MailIn(folder, "After the blocked one");
+            // The attachment cannot be written to the temporary folder: a folder of its name stands there.
+            string blocked = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), attachment)).FullName;
+            try
+            {
+                Fixture.Ribbon.AutomaticSync_Start();
+            }
+            finally
+            {
+                Directory.Delete(blocked);
+            }
+
+            Assert.NotNull(next.UserProperties.Find("CRMID"));
+        }
+
+        [Fact]
         public void TheCrmPagesToCreateATaskAndAMeetingGoToTheBrowser()
         {
             Assert.Equal(Fixture.CrmUrl + "/index.php?module=Tasks&action=EditView&return_module=Tasks&return_action=DetailView",
@@ -205,6 +245,31 @@ namespace Torratia.Tests
         private OutlookMailItem MailFrom(OutlookContactItem contact)
         {
             return MailSamples.Received(Fixture, "Hello from " + contact.LastName, contact.FirstName + " " + contact.LastName, contact.Email1Address);
+        }
+
+        /// <summary>
+        /// A new mail folder that the automatic synchronisation alone archives, listed in the settings after a folder that
+        /// no longer exists.
+        /// </summary>
+        private OutlookFolder MailFolderOfTheAutomaticSynchronisation()
+        {
+            OutlookFolder folder = ((OutlookFolder)Fixture.Folder(OlDefaultFolders.olFolderInbox)).AddFolder(Unique("Archived"), OlItemType.olMailItem);
+            var folders = new DataTable("dt1");
+            folders.Columns.Add("EntryID");
+            folders.Columns.Add("StoreID");
+            folders.Rows.Add("00000000DE1E7ED0", folder.StoreID);
+            folders.Rows.Add(folder.EntryID, folder.StoreID);
+            Settings.Default.MailsInputFolders = folders;
+            GUI.Default.cbAutContacts = false;
+            GUI.Default.cbAutMeetings = false;
+            GUI.Default.cbAutTasks = false;
+            GUI.Default.cbAutEmail = true;
+            return folder;
+        }
+
+        private OutlookMailItem MailIn(OutlookFolder folder, string subject)
+        {
+            return (OutlookMailItem)MailSamples.Received(Fixture, Unique(subject), "John Smith", "john.smith@acme.example.com").Move(folder);
         }
 
         private OutlookAppointmentItem Meeting(string subject)
