@@ -94,19 +94,20 @@ namespace Torratia
         }
 
         /// <summary>
-        /// The categories of an Outlook item (one text, the names separated by commas) with the category added once or
-        /// taken away; the other categories stay.
+        /// The categories of an Outlook item (one text, the names separated by the list separator) with the category added
+        /// once or taken away; the other categories stay.
         /// </summary>
         public static string ChangeCategory(string categories, string category, bool add)
         {
-            List<string> names = (categories ?? string.Empty).Split(',').Select(name => name.Trim())
-                .Where(name => name.Length > 0 && name != category).ToList();
+            string delimiter = GetDelimiter();
+            List<string> names = (categories ?? string.Empty).Split(new[] { delimiter }, StringSplitOptions.RemoveEmptyEntries)
+                .Select(name => name.Trim()).Where(name => name.Length > 0 && name != category).ToList();
             if (add)
             {
                 names.Add(category);
             }
 
-            return string.Join(", ", names);
+            return string.Join(delimiter + " ", names);
         }
 
         public static string ConvertCollectionToString(IEnumerable<string> collection)
