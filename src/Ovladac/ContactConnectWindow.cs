@@ -108,6 +108,10 @@ namespace Torratia
 
                 SingletonServiceCRM.Instance.Logout();
                 }
+                else
+                {
+                    MessageBox.Show(locRM.GetString("err_connection_fail", cul), locRM.GetString("grp_Kontakty", cul), MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                }
             }
             catch (System.Exception ex)
             {
@@ -176,6 +180,7 @@ namespace Torratia
             catch (System.Exception ex)
             {
                 Log.Error(ex);
+                MessageBox.Show(locRM.GetString("err_connection_fail", cul), locRM.GetString("grp_Kontakty", cul), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
 

@@ -74,6 +74,28 @@ namespace Torratia.Tests
         }
 
         [Fact]
+        public void ASearchThatCannotReachTheCrmIsToldToTheUser()
+        {
+            string url = Settings.Default.SugarUrl;
+            string message = null;
+            using (var window = new ContactConnectWindow(Helper.GetCulture()))
+            {
+                window.Show();
+                Settings.Default.SugarUrl = "http://127.0.0.1:1";
+                try
+                {
+                    message = ModalWindows.MessageText(() => Search(window, "Connie", "Nectova"));
+                }
+                finally
+                {
+                    Settings.Default.SugarUrl = url;
+                }
+            }
+
+            Assert.Equal(Ui.Lang("err_connection_fail"), message);
+        }
+
+        [Fact]
         public void TheUserChoosesAmongTheCrmContactsWithOneAddress()
         {
             CreateCrmContact("Petra", "Dvorakova", "front.desk@example.com");

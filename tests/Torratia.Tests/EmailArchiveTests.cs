@@ -137,6 +137,82 @@ namespace Torratia.Tests
         }
 
         [Fact]
+        public void AMailWithTwoAttachmentsOfOneNameListsBothUnderTheirOwnNames()
+        {
+            OutlookMailItem mail = MailSamples.Received(fixture, "Minutes twice", "John Smith", "john.smith@acme.example.com");
+            foreach (string name in new[] { "minutes", "minutes", "backup.tar.gz", "backup.tar.gz" })
+            {
+                ((OutlookAttachments)mail.Attachments).AddContent(name, Encoding.UTF8.GetBytes(name));
+            }
+
+            mail.Save();
+            string[] listed = null;
+            ModalWindows.Handle<EmailsWindow>(() => fixture.Ribbon.OneEmailSync(mail, false), window =>
+                listed = MailSamples.Field<TreeView>(window, "attachmentTree").Nodes.Cast<TreeNode>().Select(node => node.Text).ToArray());
+
+            Assert.Equal(new[] { "minutes", "minutes1", "backup.tar.gz", "backup1.tar.gz" }, listed);
+        }
+
+        [Fact]
+        public void NextStopsAtTheLastSelectedMailAndItsAttachmentTreeStillResizes()
+        {
+            OutlookMailItem first = MailSamples.Received(fixture, "Price list", "John Smith", "john.smith@acme.example.com");
+            ((OutlookAttachments)first.Attachments).AddContent("prices.pdf", Encoding.UTF8.GetBytes("%PDF prices"));
+            ((OutlookAttachments)first.Attachments).AddContent("terms.pdf", Encoding.UTF8.GetBytes("%PDF terms"));
+            first.Save();
+            OutlookMailItem second = MailSamples.Received(fixture, "Price list corrected", "John Smith", "john.smith@acme.example.com");
+            ((OutlookAttachments)second.Attachments).AddContent("prices.pdf", Encoding.UTF8.GetBytes("%PDF prices 2"));
+            second.Save();
+            fixture.Outlook.SetSelection(first, second);
+            bool nextOnLast = true;
+            int comboBoxes = 0;
+            System.Exception resized = null;
+            try
+            {
+                ModalWindows.Handle<EmailsWindow>(fixture.Ribbon.MailsSynchronize, window =>
+                {
+                    MailSamples.Click(window, "btnNext_Click");
+                    nextOnLast = MailSamples.Field<Button>(window, "btnNext").Enabled;
+                    TreeView attachments = MailSamples.Field<TreeView>(window, "attachmentTree");
+                    resized = Record.Exception(() => attachments.Width += 20);
+                    comboBoxes = attachments.Controls.OfType<ComboBox>().Count();
+                });
+            }
+            finally
+            {
+                fixture.Outlook.SetSelection();
+            }
+
+            Assert.False(nextOnLast);
+            Assert.Null(resized);
+            Assert.Equal(1, comboBoxes);
+        }
+
+        [Fact]
+        public void AnAccountFoundByTheSearchBringsEveryOneOfItsContacts()
+        {
+            Assert.True(SingletonServiceCRM.Instance.Connect());
+            string session = Settings.Default.SugarSessionID;
+            string account = SingletonServiceCRM.Instance.SetEntry(session, "Accounts", new[] { Helper.Get_name_value("name", "Vandelay Industries") }).id;
+            string[] contacts = new[] { "Corso", "Varnsen" }.Select(lastName => SingletonServiceCRM.Instance.SetEntry(session, "Contacts",
+                new[] { Helper.Get_name_value("first_name", "Art"), Helper.Get_name_value("last_name", lastName) }).id).ToArray();
+            SingletonServiceCRM.Instance.SetRelationship(session, "Accounts", account, "contacts", contacts, null, 0);
+            OutlookMailItem mail = MailSamples.Received(fixture, "Latex order", "John Smith", "john.smith@acme.example.com");
+            mail.Save();
+            string[] found = null;
+            ModalWindows.Handle<EmailsWindow>(() => fixture.Ribbon.OneEmailSync(mail, false), window =>
+            {
+                MailSamples.Field<TextBox>(window, "tbSearch").Text = "Vandelay";
+                MailSamples.Field<CheckedListBox>(window, "cbBind").SetItemChecked(0, true);
+                MailSamples.Field<CheckedListBox>(window, "cbBind").SetItemChecked(1, true);
+                MailSamples.Click(window, "btnSearch_Click");
+                found = MailSamples.Field<TreeView>(window, "relationTree").Nodes["Contacts"].Nodes.Cast<TreeNode>().Select(node => node.Text).ToArray();
+            });
+
+            Assert.Equal(new[] { "Art Corso - Vandelay Industries", "Art Varnsen - Vandelay Industries" }, found.OrderBy(name => name));
+        }
+
+        [Fact]
         public void CheckingAllSearchesEveryModule()
         {
             OutlookMailItem mail = MailSamples.Received(fixture, "Anything new?", "John Smith", "john.smith@acme.example.com");

@@ -109,6 +109,28 @@ namespace Torratia.Tests
             Assert.Equal(new[] { Sally, string.Empty, string.Empty }, task.name_value_list.Select(field => field.value));
         }
 
+        [Fact]
+        public void ASearchThatCannotReachTheCrmIsToldToTheUser()
+        {
+            string url = Settings.Default.SugarUrl;
+            string message = null;
+            using (var search = new SearchForm(EntityType.UserEntityType, "sally"))
+            {
+                search.Show();
+                Settings.Default.SugarUrl = "http://127.0.0.1:1";
+                try
+                {
+                    message = ModalWindows.MessageText(() => MailSamples.Click(search, "btnSearch_Click"));
+                }
+                finally
+                {
+                    Settings.Default.SugarUrl = url;
+                }
+            }
+
+            Assert.Equal(Ui.Lang("err_connection_fail"), message);
+        }
+
         private void CreateTaskFromOpenedMail()
         {
             MailItem opened = fixture.Outlook.ActiveInspector().CurrentItem as MailItem;

@@ -224,7 +224,7 @@ namespace Torratia
                     if (_outputEmails.Count > 0 && _outputEmails.Count > _actualMailNumber)
                         actMail = _outputEmails[_actualMailNumber];
 
-                    btnNext.Enabled = _outputEmails.Count > 1;
+                    btnNext.Enabled = _outputEmails.Count > _actualMailNumber + 1;
                 }
                 else
                 {
@@ -232,7 +232,7 @@ namespace Torratia
                     {
                         actMail = _inputEmails[_actualMailNumber];
 
-                        btnNext.Enabled = _inputEmails.Count != 1 || _outputEmails.Count > 0;
+                        btnNext.Enabled = _inputEmails.Count > _actualMailNumber + 1 || _outputEmails.Count > 0;
                     }
                 }
 
@@ -1434,12 +1434,15 @@ namespace Torratia
                         }
                     }
 
-                    if (!string.IsNullOrEmpty(recordName) && !relationTree.Nodes.ContainsKey(sModule))
+                    if (!string.IsNullOrEmpty(recordName))
                     {
-                        string translatedModuleName = GetModuleTranslate(sModule);
+                        if (!relationTree.Nodes.ContainsKey(sModule))
+                        {
+                            string translatedModuleName = GetModuleTranslate(sModule);
 
-                        relationTree.Nodes.Add(sModule, translatedModuleName, imgIndex, imgIndex);
-                        relationTree.Nodes[sModule].HideCheckBox();
+                            relationTree.Nodes.Add(sModule, translatedModuleName, imgIndex, imgIndex);
+                            relationTree.Nodes[sModule].HideCheckBox();
+                        }
                         relationTree.Nodes[sModule].Nodes.Add(recordId, string.Format("{0} - {1}", recordName, accountName),
                             imgIndex, imgIndex);
                     }

@@ -40,8 +40,8 @@ namespace Torratia.CustomControl
         {
             if (parentView.Nodes.ContainsKey(name))
             {
-                string[] temp = name.Split('.');
-                string prefix = temp[0], prefixNumberStr = string.Empty;
+                string[] temp = name.Split(new[] { '.' }, 2);
+                string prefix = temp[0], prefixNumberStr = string.Empty, extension = temp.Length > 1 ? "." + temp[1] : string.Empty;
                 int prefixNumber = 0;
 
                 // Find the number if exists
@@ -61,12 +61,12 @@ namespace Torratia.CustomControl
                 {
                     // Increase prefix Number by 1       
                     prefixNumber++;
-                    name = prefix.Substring(0, prefix.Length - prefixNumberStr.Length) + prefixNumber.ToString() + "." + temp[1];
+                    name = prefix.Substring(0, prefix.Length - prefixNumberStr.Length) + prefixNumber.ToString() + extension;
 
                     return ResolveName(name, parentView);
                 }
 
-                return ResolveName(prefix + "1." + temp[1], parentView);
+                return ResolveName(prefix + "1" + extension, parentView);
             }
             return name;
         }
@@ -83,11 +83,21 @@ namespace Torratia.CustomControl
                 _comboBox.SetBounds(TreeView.Bounds.Width - comboBoxWidth - 4, Bounds.Y, comboBoxWidth, Bounds.Height);
                 _comboBox.Show();
                 
-                TreeView.Resize += (s, e) =>
+                TreeView treeView = TreeView;
+                EventHandler resize = null;
+                resize = (s, e) =>
                 {
+                    if (TreeView == null)
+                    {
+                        // the node has left the tree: take its combo box out and stop following the tree's size
+                        treeView.Resize -= resize;
+                        treeView.Controls.Remove(_comboBox);
+                        return;
+                    }
                     _comboBox.SetBounds(TreeView.Bounds.Width - comboBoxWidth - 4, Bounds.Y, comboBoxWidth, Bounds.Height);
                     _comboBox.Refresh();
                 };
+                TreeView.Resize += resize;
             }
         }
     }
