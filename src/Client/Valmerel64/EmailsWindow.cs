@@ -54,6 +54,7 @@ namespace Torratia
             catch (Exception ex)
             {
                 Log.Error(ex);
+                throw;
             }
         }
 
@@ -250,6 +251,7 @@ namespace Torratia
                         actMail.Attachments.Count > 0)
                     {
                         cbAttachDocuments.Checked = Torratia.Properties.GUI.Default.cbMailAttachmentDoc;
+                        categoryBox.Items.Clear();
                         categoryBox.Items.AddRange(_documentAttachmentCategories.Keys.ToArray());
                         categoryBox.Enabled = cbAttachDocuments.Checked;
                         categoryBox.Visible = cbAttachDocuments.Checked;
@@ -269,7 +271,10 @@ namespace Torratia
                     }
 
                     attachmentTree.Nodes.Clear();
-                    attachmentTree.ItemHeight += 6;
+                    if (_mailNumberCount + _actualMailNumber == 0)//first mail shown: the tree's height and handler are set once
+                    {
+                        attachmentTree.ItemHeight += 6;
+                    }
                     if (actMail.Attachments.Count > 0)
                     {
                         foreach (
@@ -304,14 +309,17 @@ namespace Torratia
                         }
                     }
 
-                    attachmentTree.AfterCheck += (s, e) =>
+                    if (_mailNumberCount + _actualMailNumber == 0)
                     {
-                        if (e.Node.GetType() == typeof(CustomControl.DropDownNode))
+                        attachmentTree.AfterCheck += (s, e) =>
                         {
-                            CustomControl.DropDownNode cc = e.Node as CustomControl.DropDownNode;
-                            cc.ComboBox.Enabled = cc.Checked;
-                        }
-                    };
+                            if (e.Node.GetType() == typeof(CustomControl.DropDownNode))
+                            {
+                                CustomControl.DropDownNode cc = e.Node as CustomControl.DropDownNode;
+                                cc.ComboBox.Enabled = cc.Checked;
+                            }
+                        };
+                    }
 
                     if (attachmentTree.Nodes.Count > 0)
                     {
@@ -570,7 +578,7 @@ namespace Torratia
 
                         if (_readOutputEmails)
                         {
-                            if (_actualMailNumber + 1 > _outputEmails.Count)
+                            if (_actualMailNumber + 1 >= _outputEmails.Count)
                             {
                                 btn_Ok.Enabled = false;
                                 Close();
@@ -578,7 +586,7 @@ namespace Torratia
                         }
                         else if ((_actualMailNumber + 2 > _inputEmails.Count) & (allEmailsSync) & (!_readOutputEmails))
                         {
-                            _mailNumberCount = _actualMailNumber++;
+                            _mailNumberCount = ++_actualMailNumber;
                             _actualMailNumber = 0;
                             _readOutputEmails = true;
                             if (_outputEmails.Count > 0)
@@ -957,7 +965,7 @@ namespace Torratia
 
             try
             {
-                List<string> listContactsID = syncContactIds.Split(',').ToList();
+                List<string> listContactsID = syncContactIds.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList();
                 if (createRelationOnAccount)
                 {
                     emailHasRelativeAccount = SetEmailRelationOnAccount(emailID, moduleName, listContactsID);

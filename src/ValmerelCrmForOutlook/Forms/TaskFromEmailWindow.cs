@@ -339,6 +339,7 @@ namespace Torratia.Forms
             SearchForm selectionWindow = new SearchForm(Helper.GetEntityType(cbParentType.SelectedItem.ToString(), cul, locRM), rtbRelateTo.Text);
             selectionWindow.ShowDialog();
             CrmItemHeader selectedItem = selectionWindow.GetSelectedItem();
+            selectionWindow.Dispose();
             if (selectedItem != null)
             {
                 _relatedToItem = selectedItem;
@@ -356,6 +357,7 @@ namespace Torratia.Forms
             selectionWindow.SetEnableSearchTypeCombobox(false);
             selectionWindow.ShowDialog();
             CrmItemHeader selectedItem = selectionWindow.GetSelectedItem();
+            selectionWindow.Dispose();
             if (selectedItem != null)
             {
                 _relatedContactId = selectedItem.Id;
@@ -373,6 +375,7 @@ namespace Torratia.Forms
             selectionWindow.SetEnableSearchTypeCombobox(false);
             selectionWindow.ShowDialog();
             CrmItemHeader selectedItem = selectionWindow.GetSelectedItem();
+            selectionWindow.Dispose();
             if (selectedItem != null)
             {
                 _relatedUserId = selectedItem.Id;
@@ -385,19 +388,28 @@ namespace Torratia.Forms
 
         private void rtbAssigned_TextChanged(object sender, EventArgs e)
         {
-            rtbAssigned.Font = new Font(rtbAssigned.SelectionFont, FontStyle.Regular);
+            if (rtbAssigned.Font.Underline)
+            {
+                rtbAssigned.Font = new Font(rtbAssigned.SelectionFont, FontStyle.Regular);
+            }
             _relatedUserId = string.Empty;
         }
 
         private void rtbContact_TextChanged(object sender, EventArgs e)
         {
-            rtbContact.Font = new Font(rtbContact.SelectionFont, FontStyle.Regular);
+            if (rtbContact.Font.Underline)
+            {
+                rtbContact.Font = new Font(rtbContact.SelectionFont, FontStyle.Regular);
+            }
             _relatedContactId = string.Empty;
         }
 
         private void rtbRelateTo_TextChanged(object sender, EventArgs e)
         {
-            rtbRelateTo.Font = new Font(rtbRelateTo.SelectionFont, FontStyle.Regular);
+            if (rtbRelateTo.Font.Underline)
+            {
+                rtbRelateTo.Font = new Font(rtbRelateTo.SelectionFont, FontStyle.Regular);
+            }
             _relatedToItem = null;
         }
         private void cbParentType_SelectedIndexChanged(object sender, EventArgs e)

@@ -16,6 +16,12 @@ namespace Torratia.CustomControl
             }
             set
             {
+                if (TreeView != null)
+                {
+                    TreeView.Controls.Remove(_comboBox);
+                    TreeView.Controls.Add(value);
+                    value.Bounds = _comboBox.Bounds;
+                }
                 _comboBox = value;
                 _comboBox.DropDownStyle = ComboBoxStyle.DropDownList;
             }
