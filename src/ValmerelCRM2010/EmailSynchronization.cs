@@ -310,26 +310,8 @@ namespace Torratia
 
         public IDictionary<string, string> GetDictionaryFromDataTable(DataTable dataTable)
         {
-            Dictionary<string, string> folders = new Dictionary<string, string>();
-            if (dataTable != null)
-            {
-                foreach (DataRow row in dataTable.Rows)
-                {
-                    try
-                    {
-                        if ((Folder)ThisAddIn.application.Session.GetFolderFromID(row["EntryID"].ToString(), row["StoreID"].ToString()) != null)
-                        {
-                            if (!folders.ContainsKey(row["EntryID"].ToString()))
-                                folders.Add(row["EntryID"].ToString(), row["StoreID"].ToString());
-                        }
-                    }
-                    catch (System.Runtime.InteropServices.COMException)
-                    {
-                        // The folder was deleted or moved: it is left out.
-                    }
-                }
-            }
-            return folders;
+            // The folders that still exist, as the add-in's start and the e-mail window read them; none without a table.
+            return EmailHelper.GetDictionaryFromDataTable(dataTable) ?? new Dictionary<string, string>();
         }
 
         /// <summary>

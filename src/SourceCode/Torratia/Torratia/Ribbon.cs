@@ -594,6 +594,23 @@ namespace Torratia
             }
         }
 
+        /// <summary>
+        /// The contact of a contact card's address: the one already in the folder, else a new one saved there.
+        /// </summary>
+        private static ContactItem GetCardContact(Folder folder, string address)
+        {
+            ContactItem contactItem = folder.Items.Find(string.Format("[Email1Address] = '{0}'", address.Replace("'", "''"))) as ContactItem;
+            if (contactItem == null)
+            {
+                contactItem = folder.Items.Add(OlItemType.olContactItem);
+                contactItem.Email1Address = address;
+                contactItem.LastName = address.Split('@').First();
+                contactItem.Save();
+            }
+
+            return contactItem;
+        }
+
         private static void CreateContactInOutlook(MailItem mailItem)
         {
             ContactItem newContactItem = ThisAddIn.application.CreateItem(OlItemType.olContactItem);
@@ -855,15 +872,7 @@ namespace Torratia
                             return;
                         }
 
-                        // The contact of the address, when it is already in the folder; else a new one.
-                        exContactItem = folder.Items.Find(string.Format("[Email1Address] = '{0}'", card.Address.Replace("'", "''"))) as ContactItem;
-                        if (exContactItem == null)
-                        {
-                            exContactItem = folder.Items.Add(OlItemType.olContactItem);
-                            exContactItem.Email1Address = card.Address;
-                            exContactItem.LastName = card.Address.Split('@').First();
-                            exContactItem.Save();
-                        }
+                        exContactItem = GetCardContact(folder, card.Address);
                     }
 
                     if (exContactItem != null)
@@ -922,15 +931,7 @@ namespace Torratia
                             return;
                         }
 
-                        // The contact of the address, when it is already in the folder; else a new one.
-                        exContactItem = folder.Items.Find(string.Format("[Email1Address] = '{0}'", card.Address.Replace("'", "''"))) as ContactItem;
-                        if (exContactItem == null)
-                        {
-                            exContactItem = folder.Items.Add(OlItemType.olContactItem);
-                            exContactItem.Email1Address = card.Address;
-                            exContactItem.LastName = card.Address.Split('@').First();
-                            exContactItem.Save();
-                        }
+                        exContactItem = GetCardContact(folder, card.Address);
                     }
 
                     if (exContactItem != null)
