@@ -1,5 +1,5 @@
 // Stand-in for the SugarCRM server: what the v4_1 API calls do, independent of SOAP or REST. It follows
-// SugarCRM 6.5's behaviour where the add-in depends on it (see shared/notes/crm-api.md §3.10): exact
+// SugarCRM 6.5's behaviour where the add-in depends on it: exact
 // select_fields, GUID ids, UTC dates, get_entry_list's deleted flag, last-wins set_entry, e-mail addresses in
 // email_addresses / email_addr_bean_rel, only live links in get_relationships, fault 40 on a module the user
 // may not write.

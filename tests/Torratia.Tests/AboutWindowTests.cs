@@ -5,7 +5,7 @@ using Xunit;
 namespace Torratia.Tests
 {
     /// <summary>
-    /// The about window (job 18), opened from the ribbon.
+    /// The about window, opened from the ribbon.
     /// </summary>
     [Collection("AddIn")]
     public class AboutWindowTests

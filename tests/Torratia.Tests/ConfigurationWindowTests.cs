@@ -14,8 +14,8 @@ using Xunit;
 namespace Torratia.Tests
 {
     /// <summary>
-    /// The configuration window (job 2), the admin password asked before it (job 3) and the licence check and release
-    /// in it (job 20), driven through the window's own handlers against the stand-in Outlook, CRM and licence service.
+    /// The configuration window, the admin password asked before it and the licence check and release
+    /// in it, driven through the window's own handlers against the stand-in Outlook, CRM and licence service.
     /// </summary>
     [Collection("AddIn")]
     public class ConfigurationWindowTests

@@ -10,8 +10,8 @@ using Xunit;
 namespace Torratia.Tests
 {
     /// <summary>
-    /// The contact windows: an Outlook contact connected to a CRM contact found by name (job 7), and the choice among
-    /// several CRM contacts with one address (job 13), against the stand-in CRM.
+    /// The contact windows: an Outlook contact connected to a CRM contact found by name, and the choice among
+    /// several CRM contacts with one address, against the stand-in CRM.
     /// </summary>
     [Collection("AddIn")]
     public class ContactWindowTests

@@ -13,8 +13,8 @@ using Xunit;
 namespace Torratia.Tests
 {
     /// <summary>
-    /// The ribbon's jobs from an open e-mail's sender (job 8) and from a contact card (job 5), synchronise all and the
-    /// automatic synchronisation (job 16), and the CRM's pages to create a task or a meeting (job 17), called as the ribbon
+    /// The ribbon's jobs from an open e-mail's sender and from a contact card, synchronise all and the
+    /// automatic synchronisation, and the CRM's pages to create a task or a meeting, called as the ribbon
     /// calls them.
     /// </summary>
     [Collection("AddIn")]

@@ -1,6 +1,6 @@
 // Part of the stand-in for Outlook/Office/VSTO (not the real product): keeps src/office's interop types visible.
 //
-// The decompiled files in src/office mark their interfaces [TypeIdentifier] (the marker of an embedded
+// The interop types in src/office mark their interfaces [TypeIdentifier] (the marker of an embedded
 // "No-PIA" type). The C# compiler hides such types from every assembly that references this one, and
 // looks for a primary interop assembly instead. These internal attributes are found before
 // System.Runtime.InteropServices.TypeIdentifierAttribute by the name lookup in those files (types of the
