@@ -199,7 +199,7 @@ namespace Torratia
         /// </summary>           
         private void cbLanguage_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (((System.Windows.Forms.ComboBox)sender) != null)
+            if (sender != null)
             {
                 string lang = (string)cbLanguage.SelectedItem;
                 if (!lang.Equals(String.Empty))
@@ -306,7 +306,7 @@ namespace Torratia
 
         private void btnContacts_Click(object sender, EventArgs e)
         {
-            Folder folder = (object)ThisAddIn.application.Session.PickFolder() as Folder;
+            Folder folder = ThisAddIn.application.Session.PickFolder() as Folder;
             if (folder != null)
             {
                 if (folder.DefaultItemType == OlItemType.olContactItem)
@@ -366,10 +366,10 @@ namespace Torratia
 
         private void btnInAdd_Click(object sender, EventArgs e)
         {
-            Folder mailFolder = (object)ThisAddIn.application.Session.PickFolder() as Folder;
+            Folder mailFolder = ThisAddIn.application.Session.PickFolder() as Folder;
             if (mailFolder != null)
             {
-                if((int)mailFolder.DefaultItemType == (int)OlItemType.olMailItem)
+                if(mailFolder.DefaultItemType == OlItemType.olMailItem)
                 {
                     if (cbInputMailsSubfolders.Checked)
                     {
@@ -422,7 +422,7 @@ namespace Torratia
                     {
                         try
                         {
-                            folderName = ((NameSpace)ThisAddIn.application.Session).GetFolderFromID(entry, emailsInputFolder[entry]).FolderPath;
+                            folderName = ThisAddIn.application.Session.GetFolderFromID(entry, emailsInputFolder[entry]).FolderPath;
                         }
                         catch (System.Runtime.InteropServices.COMException)
                         {
@@ -450,10 +450,10 @@ namespace Torratia
 
         private void btnOutAdd_Click(object sender, EventArgs e)
         {
-            Folder mailFolder = (object)ThisAddIn.application.Session.PickFolder() as Folder;
+            Folder mailFolder = ThisAddIn.application.Session.PickFolder() as Folder;
             if (mailFolder != null)
             {
-                if ((int)mailFolder.DefaultItemType == (int)OlItemType.olMailItem)
+                if (mailFolder.DefaultItemType == OlItemType.olMailItem)
                 {
                     if (cbOutputMailsSubfolders.Checked )
                     {
@@ -488,7 +488,7 @@ namespace Torratia
                     {
                         try
                         {
-                            folderName = ((NameSpace)ThisAddIn.application.Session).GetFolderFromID(entry, emailsOutputFolder[entry]).FolderPath;
+                            folderName = ThisAddIn.application.Session.GetFolderFromID(entry, emailsOutputFolder[entry]).FolderPath;
                         }
                         catch (System.Runtime.InteropServices.COMException)
                         {
@@ -615,7 +615,7 @@ namespace Torratia
 
         private void btnMeetingFolder_Click(object sender, EventArgs e)
         {
-            MAPIFolder folder = (object)ThisAddIn.application.Session.PickFolder() as Folder;
+            MAPIFolder folder = ThisAddIn.application.Session.PickFolder() as Folder;
             if (folder != null)
             {
                 if (folder.DefaultItemType == OlItemType.olAppointmentItem)
@@ -636,7 +636,7 @@ namespace Torratia
 
         private void btnTasksFolder_Click(object sender, EventArgs e)
         {
-            MAPIFolder folder = (object)ThisAddIn.application.Session.PickFolder() as Folder;
+            MAPIFolder folder = ThisAddIn.application.Session.PickFolder() as Folder;
             if (folder != null)
             {
                 if (folder.DefaultItemType == OlItemType.olTaskItem)
