@@ -407,9 +407,9 @@ namespace Torratia
                         byte[] tbLDAPBytes = hashType.ComputeHash(Encoding.UTF8.GetBytes(this.tbLDAP.Text));
                         var bldr = new StringBuilder();
 
-                        foreach (byte chars in tbLDAPBytes)
+                        foreach (byte hashByte in tbLDAPBytes)
                         {
-                            bldr.Append(chars.ToString("x2", CultureInfo.InvariantCulture));
+                            bldr.Append(hashByte.ToString("x2", CultureInfo.InvariantCulture));
                         }
 
                         GUI.Default.tbLDAP = bldr.ToString();
@@ -476,9 +476,9 @@ namespace Torratia
             cryptoArray = cryptoTransform.TransformFinalBlock(plaintextArray, 0, plaintextArrayLen);
 
             var bldr = new StringBuilder();
-            foreach (byte chars in cryptoArray)
+            foreach (byte cryptoByte in cryptoArray)
             {
-                bldr.Append(chars.ToString("x2", CultureInfo.InvariantCulture));
+                bldr.Append(cryptoByte.ToString("x2", CultureInfo.InvariantCulture));
             }
             return bldr.ToString();
         }

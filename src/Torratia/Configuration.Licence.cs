@@ -169,8 +169,7 @@ namespace Torratia
             var box = (ComboBox)sender;
             if (box != null && !String.IsNullOrEmpty((string)box.SelectedItem))
             {
-                string regkeyValue = (string)cbBrowser.SelectedItem;
-                GUI.Default.cbBrowser = regkeyValue;
+                GUI.Default.cbBrowser = (string)cbBrowser.SelectedItem;
             }
         }
 

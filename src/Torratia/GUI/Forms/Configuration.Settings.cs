@@ -81,10 +81,10 @@ namespace Torratia
 
             if (Properties.GUI.Default.tbMFolderText.Equals(String.Empty))
             {
-                Outlook.Folder meetingFootlerItem = ThisAddIn.application.Session.GetDefaultFolder(Microsoft.Office.Interop.Outlook.OlDefaultFolders.olFolderCalendar) as Outlook.Folder;
-                Properties.Settings.Default.OLmeetingsEntryID = meetingFootlerItem.EntryID;
-                Properties.Settings.Default.OLmeetingsStoreID = meetingFootlerItem.StoreID;
-                tbMFolder.Text = meetingFootlerItem.Name;
+                Outlook.Folder meetingFolder = ThisAddIn.application.Session.GetDefaultFolder(Microsoft.Office.Interop.Outlook.OlDefaultFolders.olFolderCalendar) as Outlook.Folder;
+                Properties.Settings.Default.OLmeetingsEntryID = meetingFolder.EntryID;
+                Properties.Settings.Default.OLmeetingsStoreID = meetingFolder.StoreID;
+                tbMFolder.Text = meetingFolder.Name;
             }
             else
             {
@@ -99,10 +99,10 @@ namespace Torratia
             else { tbCLastSynch.Text = String.Empty; }
             if (String.IsNullOrEmpty(Properties.GUI.Default.tbCFolderText))
             {
-                Outlook.Folder contactsFootlerItem = ThisAddIn.application.Session.GetDefaultFolder(Microsoft.Office.Interop.Outlook.OlDefaultFolders.olFolderContacts) as Outlook.Folder;
-                Properties.Settings.Default.OLcontactsEntryID = contactsFootlerItem.EntryID;
-                Properties.Settings.Default.OLcontactsStoreID = contactsFootlerItem.StoreID;
-                tbCFolder.Text = contactsFootlerItem.Name;
+                Outlook.Folder contactsFolder = ThisAddIn.application.Session.GetDefaultFolder(Microsoft.Office.Interop.Outlook.OlDefaultFolders.olFolderContacts) as Outlook.Folder;
+                Properties.Settings.Default.OLcontactsEntryID = contactsFolder.EntryID;
+                Properties.Settings.Default.OLcontactsStoreID = contactsFolder.StoreID;
+                tbCFolder.Text = contactsFolder.Name;
             }
             else
             {
@@ -204,10 +204,10 @@ namespace Torratia
             else { tbTLastSynch.Text = string.Empty; }
             if (String.IsNullOrEmpty(Properties.GUI.Default.tbTfolderText))
             {
-                Outlook.Folder taskFootlerItem = ThisAddIn.application.Session.GetDefaultFolder(Microsoft.Office.Interop.Outlook.OlDefaultFolders.olFolderTasks) as Outlook.Folder;
-                Properties.Settings.Default.OLtasksEntryID = taskFootlerItem.EntryID;
-                Properties.Settings.Default.OLtasksStoreID = taskFootlerItem.StoreID;
-                tbTfolderText.Text = taskFootlerItem.Name;
+                Outlook.Folder taskFolder = ThisAddIn.application.Session.GetDefaultFolder(Microsoft.Office.Interop.Outlook.OlDefaultFolders.olFolderTasks) as Outlook.Folder;
+                Properties.Settings.Default.OLtasksEntryID = taskFolder.EntryID;
+                Properties.Settings.Default.OLtasksStoreID = taskFolder.StoreID;
+                tbTfolderText.Text = taskFolder.Name;
             }
             else
             {
@@ -475,11 +475,9 @@ lblUrlFront.Visible = false;
 
             // Prohlížeč
             Properties.GUI.Default.cbBrowser = String.Empty;
-            string keyForBrowser;
             if (cbBrowser.SelectedItem != null)
             {
-                keyForBrowser = (string)cbBrowser.SelectedItem;
-                Properties.GUI.Default.cbBrowser = keyForBrowser;
+                Properties.GUI.Default.cbBrowser = (string)cbBrowser.SelectedItem;
             }
 
             // Heslo k administrátorskému nastavení.
