@@ -184,7 +184,7 @@ namespace Torratia
         private Label gbT1;
         private Button btnTasksFolder;
         private Label lblTaskOn;
-        private Button button2;
+        private Button btnTReset;
         private TextBox tbTfolderText;
         private TextBox tbTLastSynch;
         private GroupBox groupBox8a;

@@ -180,7 +180,7 @@ namespace Torratia
             this.gbT1 = new System.Windows.Forms.Label();
             this.btnTasksFolder = new System.Windows.Forms.Button();
             this.lblTaskOn = new System.Windows.Forms.Label();
-            this.button2 = new System.Windows.Forms.Button();
+            this.btnTReset = new System.Windows.Forms.Button();
             this.tbTfolderText = new System.Windows.Forms.TextBox();
             this.tbTLastSynch = new System.Windows.Forms.TextBox();
             this.groupBox8a = new System.Windows.Forms.GroupBox();
@@ -460,7 +460,7 @@ namespace Torratia
             this.tpUkoly.Controls.Add(this.gbT1);
             this.tpUkoly.Controls.Add(this.btnTasksFolder);
             this.tpUkoly.Controls.Add(this.lblTaskOn);
-            this.tpUkoly.Controls.Add(this.button2);
+            this.tpUkoly.Controls.Add(this.btnTReset);
             this.tpUkoly.Controls.Add(this.tbTfolderText);
             this.tpUkoly.Controls.Add(this.tbTLastSynch);
             this.tpUkoly.Controls.Add(this.groupBox8a);
@@ -2485,16 +2485,16 @@ namespace Torratia
             this.tbTLastSynch.Size = new System.Drawing.Size(146, 20);
             this.tbTLastSynch.TabIndex = 47;
             // 
-            // button2
+            // btnTReset
             // 
-            this.button2.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F);
-            this.button2.Location = new System.Drawing.Point(489, 519);
-            this.button2.Name = "button2";
-            this.button2.Size = new System.Drawing.Size(87, 23);
-            this.button2.TabIndex = 46;
-            this.button2.Text = "Reset";
-            this.button2.UseVisualStyleBackColor = true;
-            this.button2.Click += new System.EventHandler(this.button2_Click);
+            this.btnTReset.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F);
+            this.btnTReset.Location = new System.Drawing.Point(489, 519);
+            this.btnTReset.Name = "btnTReset";
+            this.btnTReset.Size = new System.Drawing.Size(87, 23);
+            this.btnTReset.TabIndex = 46;
+            this.btnTReset.Text = "Reset";
+            this.btnTReset.UseVisualStyleBackColor = true;
+            this.btnTReset.Click += new System.EventHandler(this.btnTReset_Click);
             // 
             // rbTSynchro
             // 

@@ -694,7 +694,7 @@ namespace Torratia
             GUI.Default.rbTfromOutlook = ((RadioButton)sender).Checked;
         }
 
-        private void button2_Click(object sender, EventArgs e)
+        private void btnTReset_Click(object sender, EventArgs e)
         {
             tbTLastSynch.Text = String.Empty;
             Settings.Default.TasksLastSynchronizationDateInOutlook= DateTime.MinValue;
