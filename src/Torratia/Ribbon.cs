@@ -47,7 +47,7 @@ namespace Torratia
         Thread tEmails;
         Thread tTasks;
         // Thread Synchronizace
-        Thread tAutSync;
+        Thread tAllSync;
 
         internal static Office.IRibbonUI solutionRibbon;
 
@@ -1155,7 +1155,7 @@ namespace Torratia
             }
             catch (Exception ex)
             {
-                Log.Error(string.Format("Error by opening appointment in browser (main).", new object[0]), ex);
+                Log.Error("Error by opening appointment in browser (main).", ex);
             }
         }
 
@@ -1206,7 +1206,7 @@ namespace Torratia
             }
             catch (Exception ex)
             {
-                Log.Error(string.Format("Error by opening appointment in browser.", new object[0]), ex);
+                Log.Error("Error by opening appointment in browser.", ex);
             }
         }
 
@@ -1497,19 +1497,19 @@ namespace Torratia
         {
             if (SingletonServiceCRM.Instance.Connect())
             {
-                Forms.TaskFromEmailWindow tcw = null;
+                Forms.TaskFromEmailWindow taskWindow = null;
                 try
                 {
-                    tcw = new Forms.TaskFromEmailWindow(mailItem);
-                    tcw.ShowDialog();
+                    taskWindow = new Forms.TaskFromEmailWindow(mailItem);
+                    taskWindow.ShowDialog();
                 }
                 catch (Exception ex)
                 {
                     Log.Error("CreateTaskFromMail error.", ex);
 
-                    if (tcw != null)
+                    if (taskWindow != null)
                     {
-                        tcw.Close();
+                        taskWindow.Close();
                     }
 
                     MessageBox.Show(locRM.GetString("createTaskError", cul),
@@ -1651,12 +1651,12 @@ namespace Torratia
                 SetMailItemSynchronizeProperty(explorer, id);
             }
 
-            MAPIFolder cFolder = explorer.CurrentFolder;
-            MAPIFolder dFolder = ThisAddIn.application.Session.Folders.GetFirst();
+            MAPIFolder currentFolder = explorer.CurrentFolder;
+            MAPIFolder firstFolder = ThisAddIn.application.Session.Folders.GetFirst();
 
-            explorer.CurrentFolder = dFolder;
+            explorer.CurrentFolder = firstFolder;
             System.Threading.Thread.Sleep(500);
-            explorer.CurrentFolder = cFolder;
+            explorer.CurrentFolder = currentFolder;
         }
 
         private static void SetMailItemSynchronizeProperty(Explorer explorer, string id)
@@ -1753,12 +1753,12 @@ namespace Torratia
                 userProperty = null;
             }
 
-            MAPIFolder cFolder = explorer.CurrentFolder;
-            MAPIFolder dFolder = ThisAddIn.application.Session.Folders.GetFirst();
+            MAPIFolder currentFolder = explorer.CurrentFolder;
+            MAPIFolder firstFolder = ThisAddIn.application.Session.Folders.GetFirst();
 
-            explorer.CurrentFolder = dFolder;
+            explorer.CurrentFolder = firstFolder;
             System.Threading.Thread.Sleep(500);
-            explorer.CurrentFolder = cFolder;
+            explorer.CurrentFolder = currentFolder;
         }
         #endregion
 
@@ -2029,14 +2029,14 @@ namespace Torratia
         /// <param name="control"></param>
         public void btn_All_Click(Office.IRibbonControl control)
         {
-            if (tAutSync == null || !tAutSync.IsAlive)
+            if (tAllSync == null || !tAllSync.IsAlive)
             {
                 StatusProvider.Instance.ClearStatus();
                 StatusProvider.Instance.ShowStatus();
 
-                tAutSync = new Thread(All_sync);
-                tAutSync.Name = "SyncAll";
-                tAutSync.Start();
+                tAllSync = new Thread(All_sync);
+                tAllSync.Name = "SyncAll";
+                tAllSync.Start();
             }
         }
 
@@ -2217,7 +2217,7 @@ namespace Torratia
                 return true;
             }
 
-            if (tAutSync != null && tAutSync.IsAlive)
+            if (tAllSync != null && tAllSync.IsAlive)
             {
                 return true;
             }
