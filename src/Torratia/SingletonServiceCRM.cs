@@ -118,7 +118,7 @@ namespace Torratia
 		{
 			Log.Info("Logging into CRM...");
 			var cul_curr = CultureInfo.CreateSpecificCulture(Properties.Settings.Default.Language);
-			cz.crmserver.user_auth a = new cz.crmserver.user_auth();
+			cz.crmserver.user_auth userAuth = new cz.crmserver.user_auth();
 			username = Properties.Settings.Default.SugarUser;
 
 			// Password, LDAP or CRM
@@ -150,7 +150,7 @@ namespace Torratia
 			if (!LoadSoapURL())
 				return false;
 
-			a.user_name = username;
+			userAuth.user_name = username;
 
 			if (!username.Equals(string.Empty) && !password.Equals(string.Empty) && !urlCRM.Equals(string.Empty))
 			{
@@ -158,8 +158,8 @@ namespace Torratia
 				if (lang == "en_US")
 					lang = lang.ToLower();
 
-				a.password = password;
-				cz.crmserver.entry_value b = null;
+				userAuth.password = password;
+				cz.crmserver.entry_value loginResult = null;
 
 				cz.crmserver.name_value[] nvLogin = {
 					new cz.crmserver.name_value() {name = "language", value = lang}
@@ -204,8 +204,8 @@ namespace Torratia
 						_soap.Proxy = null;
 
 					Log.Debug("start login: " + DateTime.Now.ToString());
-					b = Instance._soap.login(a, "Torratia", nvLogin);
-					Log.Debug(string.Format("End login: {0}, {1}", DateTime.Now, b != null ? "logged in" : "no login"));
+					loginResult = Instance._soap.login(userAuth, "Torratia", nvLogin);
+					Log.Debug(string.Format("End login: {0}, {1}", DateTime.Now, loginResult != null ? "logged in" : "no login"));
 				}
 				catch (Exception ex)
 				{
@@ -213,12 +213,12 @@ namespace Torratia
 					return false;
 				}
 
-				if (b != null && !b.id.Equals(string.Empty))
+				if (loginResult != null && !loginResult.id.Equals(string.Empty))
 				{
-					Properties.Settings.Default.SugarUserID = Helper.Get_value_by_name(b.name_value_list, "user_id");
+					Properties.Settings.Default.SugarUserID = Helper.Get_value_by_name(loginResult.name_value_list, "user_id");
 
-					sessionID = b.id;
-					Properties.Settings.Default.SugarSessionID = b.id;
+					sessionID = loginResult.id;
+					Properties.Settings.Default.SugarSessionID = loginResult.id;
 					Properties.Settings.Default.Save();
 					return true;
 				}
