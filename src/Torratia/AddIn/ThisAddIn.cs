@@ -537,10 +537,7 @@ namespace Torratia
                         syncDays = 1;
                         Properties.GUI.Default.tbAutPerDays = "1";
                     }
-                    var dat = Torratia.Properties.Settings.Default.AutomaticLastSynchronization;
-                    dat = dat.AddDays(syncDays);
-                    var dt = dat.Date;
-                    if (dt.Equals(DateTime.Now.Date))
+                    if (Torratia.Properties.Settings.Default.AutomaticLastSynchronization.AddDays(syncDays).Date.Equals(DateTime.Now.Date))
                     {
                         isDateValid = true;
                     }
@@ -549,9 +546,7 @@ namespace Torratia
                 if (isDateValid)
                 {
                     //If running synchronization today repeated, not run this day
-                    var dat = Torratia.Properties.Settings.Default.AutomaticLastSynchronization;
-                    var dt = dat.Date;
-                    if (dt.Equals(DateTime.Now.Date) && !Properties.GUI.Default.cbAutStart && !Properties.GUI.Default.cbAutMinutes)
+                    if (Torratia.Properties.Settings.Default.AutomaticLastSynchronization.Date.Equals(DateTime.Now.Date) && !Properties.GUI.Default.cbAutStart && !Properties.GUI.Default.cbAutMinutes)
                     {
                         return;
                     }
@@ -610,8 +605,8 @@ namespace Torratia
                 if (Properties.GUI.Default.rbAutDaily)
                 {
                     DateTime localDate = DateTime.Now.Date;
-                    var newS = localDate.AddDays(1) - DateTime.Now;
-                    timer.Interval = (int)newS.TotalMilliseconds;
+                    var timeToNextRun = localDate.AddDays(1) - DateTime.Now;
+                    timer.Interval = (int)timeToNextRun.TotalMilliseconds;
                     timer.Start();
                 }
                 else
@@ -624,8 +619,8 @@ namespace Torratia
                         if (syncDays > 0)
                         {
                             DateTime localDate = DateTime.Now.Date;
-                            var newS = localDate.AddDays(syncDays) - DateTime.Now;
-                            timer.Interval = Math.Min(newS.TotalMilliseconds, int.MaxValue);
+                            var timeToNextRun = localDate.AddDays(syncDays) - DateTime.Now;
+                            timer.Interval = Math.Min(timeToNextRun.TotalMilliseconds, int.MaxValue);
                             timer.Start();
                         }
                     }
