@@ -3,9 +3,7 @@ using log4net;
 using Microsoft.Office.Interop.Outlook;
 using ObjectDumper;
 
-using OlItemProperties = Torratia.Properties;
 using Exception = System.Exception;
-using WinFormsResources = Torratia.Properties.GUI;
 using System.Collections.Generic;
 using System;
 using System.IO;
@@ -37,36 +35,36 @@ namespace Torratia
         private void InitializeSynchronizationStart()
         {
 
-            if (!(OlItemProperties.Settings.Default.TasksLastSynchronizationDateInOutlook.Equals(DateTime.MinValue) ||
-                  OlItemProperties.Settings.Default.TasksLastSynchronizationDateInCrm.Equals(DateTime.MinValue)))
+            if (!(Properties.Settings.Default.TasksLastSynchronizationDateInOutlook.Equals(DateTime.MinValue) ||
+                  Properties.Settings.Default.TasksLastSynchronizationDateInCrm.Equals(DateTime.MinValue)))
             {
-                this.synchronizeOutlookFrom = OlItemProperties.Settings.Default.TasksLastSynchronizationDateInOutlook;
-                this.synchronizeCrmFromUTC =  OlItemProperties.Settings.Default.TasksLastSynchronizationDateInCrm;
+                this.synchronizeOutlookFrom = Properties.Settings.Default.TasksLastSynchronizationDateInOutlook;
+                this.synchronizeCrmFromUTC =  Properties.Settings.Default.TasksLastSynchronizationDateInCrm;
                 return;
             }
 
-            if (!OlItemProperties.Settings.Default.TasksSynchronizationDate.Equals(DateTime.MinValue))
+            if (!Properties.Settings.Default.TasksSynchronizationDate.Equals(DateTime.MinValue))
             {
-                OlItemProperties.Settings.Default.TasksLastSynchronizationDateInOutlook =  OlItemProperties.Settings.Default.TasksSynchronizationDate;
-                OlItemProperties.Settings.Default.TasksLastSynchronizationDateInCrm =  OlItemProperties.Settings.Default.TasksSynchronizationDate;
-                this.synchronizeOutlookFrom =  OlItemProperties.Settings.Default.TasksLastSynchronizationDateInOutlook;
-                this.synchronizeCrmFromUTC =  OlItemProperties.Settings.Default.TasksLastSynchronizationDateInCrm;
+                Properties.Settings.Default.TasksLastSynchronizationDateInOutlook =  Properties.Settings.Default.TasksSynchronizationDate;
+                Properties.Settings.Default.TasksLastSynchronizationDateInCrm =  Properties.Settings.Default.TasksSynchronizationDate;
+                this.synchronizeOutlookFrom =  Properties.Settings.Default.TasksLastSynchronizationDateInOutlook;
+                this.synchronizeCrmFromUTC =  Properties.Settings.Default.TasksLastSynchronizationDateInCrm;
                 return;
             }
 
-            if (WinFormsResources.Default.rbTaskFrom)
+            if (Properties.GUI.Default.rbTaskFrom)
             {
-                this.synchronizeOutlookFrom =  OlItemProperties.Settings.Default.TasksSynchronizateFrom.Date;
-                this.synchronizeCrmFromUTC =  OlItemProperties.Settings.Default.TasksSynchronizateFrom.Date.ToUniversalTime();
+                this.synchronizeOutlookFrom =  Properties.Settings.Default.TasksSynchronizateFrom.Date;
+                this.synchronizeCrmFromUTC =  Properties.Settings.Default.TasksSynchronizateFrom.Date.ToUniversalTime();
                 return;
             }
 
-            if (WinFormsResources.Default.rbTaskBack)
+            if (Properties.GUI.Default.rbTaskBack)
             {
                 int days = 0;
-                if (!string.IsNullOrEmpty(WinFormsResources.Default.tbTaskDays))
+                if (!string.IsNullOrEmpty(Properties.GUI.Default.tbTaskDays))
                 {
-                    if (!int.TryParse(WinFormsResources.Default.tbTaskDays, out days))
+                    if (!int.TryParse(Properties.GUI.Default.tbTaskDays, out days))
                         days = 0;
                 }
 
@@ -87,7 +85,7 @@ namespace Torratia
         {
             try
             {
-                var folder = ThisAddIn.application.Session.GetFolderFromID(OlItemProperties.Settings.Default.OLtasksEntryID) as Folder;
+                var folder = ThisAddIn.application.Session.GetFolderFromID(Properties.Settings.Default.OLtasksEntryID) as Folder;
                 if (folder != null)
                 {
                     if (folder.UserDefinedProperties.Find("CRMID") == null)
@@ -110,7 +108,7 @@ namespace Torratia
             catch (System.Runtime.InteropServices.COMException ex)
             {
                 StatusProvider.Instance.AddStatusText("err_pick_Tfolder");
-                Log.Error(string.Format("Error by getting task folder {0}.", OlItemProperties.Settings.Default.OLtasksEntryID), ex);
+                Log.Error(string.Format("Error by getting task folder {0}.", Properties.Settings.Default.OLtasksEntryID), ex);
                 throw ex;
             }
         }
@@ -131,20 +129,20 @@ namespace Torratia
                 this.GetOutlookExistingTasks();
 
                 // Remove outdated outlook task marked as deleted in crm.
-                if (!WinFormsResources.Default.rbTfromOutlook)
+                if (!Properties.GUI.Default.rbTfromOutlook)
                 {
                     StatusProvider.Instance.AddStatusText("sSeparator");
                     StatusProvider.Instance.AddStatusText("sTremoveOutdateOutlook");
                     this.DeleteOutlookTasksDeletedInCrm();
                 }
 
-                if (!WinFormsResources.Default.rbTfromCRM && !WinFormsResources.Default.cbTcrmLet)
+                if (!Properties.GUI.Default.rbTfromCRM && !Properties.GUI.Default.cbTcrmLet)
                 {
                     this.DeleteCrmTasksDeletedInOutlook();
                 }
 
                 // Synchronize tasks from Outlook to CRM.
-                if (!WinFormsResources.Default.rbTfromCRM)
+                if (!Properties.GUI.Default.rbTfromCRM)
                 {
                     StatusProvider.Instance.AddStatusText("sSeparator");
                     StatusProvider.Instance.AddStatusText("sTaktualCRM");
@@ -161,7 +159,7 @@ namespace Torratia
                 }
 
                 // Remove tasks which was changed in crm and are updated in Outlook.
-                if (WinFormsResources.Default.rbTfromCRM && !WinFormsResources.Default.cbToutlookLet)
+                if (Properties.GUI.Default.rbTfromCRM && !Properties.GUI.Default.cbToutlookLet)
                 {
                     StatusProvider.Instance.AddStatusText("sSeparator");
                     StatusProvider.Instance.AddStatusText("sTremoveAllFromOutlook", synchronizeOutlookFrom.ToString());
@@ -169,7 +167,7 @@ namespace Torratia
                 }
 
                 // Synchronize task to Outlook item.
-                if (!WinFormsResources.Default.rbTfromOutlook)
+                if (!Properties.GUI.Default.rbTfromOutlook)
                 {
                     StatusProvider.Instance.AddStatusText("sSeparator");
                     StatusProvider.Instance.AddStatusText("sTactualOutlook");
@@ -238,7 +236,7 @@ namespace Torratia
             {
                 var task = ThisAddIn.application.Session.GetItemFromID(outlookId) as TaskItem;
 
-                if (task.Sensitivity == OlSensitivity.olPrivate && !OlItemProperties.GUI.Default.cbPrivatTask)
+                if (task.Sensitivity == OlSensitivity.olPrivate && !Properties.GUI.Default.cbPrivatTask)
                     continue;
 
                 var itemInfo = this.GetSynchroObject(task.EntryID);
@@ -261,7 +259,7 @@ namespace Torratia
             {
                 var crmId = TaskSynchronization.GetCrmIdFromOutlookTask(task);
 
-                if (task.Sensitivity == OlSensitivity.olPrivate && !OlItemProperties.GUI.Default.cbPrivatTask)
+                if (task.Sensitivity == OlSensitivity.olPrivate && !Properties.GUI.Default.cbPrivatTask)
                     return;
 
                 this.SynchronizeTaskToCrm(task, crmId != null ? crmId.Value : Guid.Empty, null, TaskHelper.CrmContainsNotificationTime());
@@ -305,11 +303,11 @@ namespace Torratia
 
                 nvl.Add(Helper.Get_name_value("name", Helper.RemoveSpecialChars(task.Subject, "?")));
                 nvl.Add(Helper.Get_name_value("date_entered", task.CreationTime, true));
-                nvl.Add(Helper.Get_name_value("modified_user_id", OlItemProperties.Settings.Default.SugarUserID));
-                nvl.Add(Helper.Get_name_value("created_by", OlItemProperties.Settings.Default.SugarUserID));
+                nvl.Add(Helper.Get_name_value("modified_user_id", Properties.Settings.Default.SugarUserID));
+                nvl.Add(Helper.Get_name_value("created_by", Properties.Settings.Default.SugarUserID));
                 nvl.Add(Helper.Get_name_value("description", Helper.RemoveSpecialChars(task.Body, "?")));
                 nvl.Add(Helper.Get_name_value("deleted", "0"));
-                nvl.Add(Helper.Get_name_value("assigned_user_id", OlItemProperties.Settings.Default.SugarUserID));
+                nvl.Add(Helper.Get_name_value("assigned_user_id", Properties.Settings.Default.SugarUserID));
                 nvl.Add(Helper.Get_name_value("status", TaskSynchronization.ConvertOutlookTaskStatusToCrm(task.Status)));
 
                 // Set contact's ID (if inclued and if exist in outlook)
@@ -702,7 +700,7 @@ namespace Torratia
 
                                 // Skip tasks in past.
                                 // Skip if task is set or previously had set flag private and vice versa.
-                                bool isSkip = (task.Sensitivity == OlSensitivity.olPrivate && !OlItemProperties.GUI.Default.cbPrivatTask);
+                                bool isSkip = (task.Sensitivity == OlSensitivity.olPrivate && !Properties.GUI.Default.cbPrivatTask);
                                 if (Torratia.Properties.Settings.Default.TasksLastSynchronizationDateInOutlook.Equals(DateTime.MinValue))
                                 {
                                     isSkip = ((task.StartDate - this.synchronizeOutlookFrom).TotalSeconds <= 1) || isSkip;
