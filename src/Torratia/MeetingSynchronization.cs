@@ -52,10 +52,10 @@ namespace Torratia
 
         private void InitializeSynchronizationStart()
         {
-            DateTime lasschronizationdate = DateTime.MinValue;
+            DateTime configuredDate = DateTime.MinValue;
             if (GUI.Default.rbMeetFrom)
             {
-                lasschronizationdate = GUI.Default.dtPickerMeeting.Date;
+                configuredDate = GUI.Default.dtPickerMeeting.Date;
             }
             else if (GUI.Default.rbMeetBack)
             {
@@ -67,16 +67,16 @@ namespace Torratia
                         backdays = 0;
                     }
                 }
-                lasschronizationdate = DateTime.Now.Date.AddDays(-1 * backdays);
+                configuredDate = DateTime.Now.Date.AddDays(-1 * backdays);
             }
             this.synchronizeOutlookFrom = Helper.GetLatestSyncDate(
                 Settings.Default.MeetingsLastSynchronizationDateInOutlook,
                 Settings.Default.MeetingsLastSynchronizationDate,
-                lasschronizationdate);
+                configuredDate);
             this.synchronizeCrmFromUTC = Helper.GetLatestSyncDate(
                 Settings.Default.MeetingsLastSynchronizationDateInCrm,
                 Settings.Default.MeetingsLastSynchronizationDate,
-                lasschronizationdate.ToUniversalTime());
+                configuredDate.ToUniversalTime());
             Log.Debug($"synchronizeOutlookFrom: {synchronizeOutlookFrom}, synchronizeCrmFromUTC: {synchronizeCrmFromUTC}");
         }
 
@@ -257,8 +257,7 @@ namespace Torratia
                         if (this.Folder != null)
                         {
                             var query = string.Format("[CRMID] = '{0}'", synchroItem.CrmIdAsText);
-                            object obj = this.Folder.Items.Find(query);
-                            AppointmentItem appointment = obj as AppointmentItem;
+                            AppointmentItem appointment = this.Folder.Items.Find(query) as AppointmentItem;
                             if (appointment != null)
                             {
                                 if (!synchroItem.IsDeletedInCrm.HasValue || !synchroItem.IsDeletedInCrm.Value)
