@@ -576,12 +576,12 @@ namespace Torratia
                         #region Additional settings: Only copy
                         else
                         {
-                            UserProperty crmIdProperty = importingItem.UserProperties.Find("dateModification", true);
+                            UserProperty dateModifiedProperty = importingItem.UserProperties.Find("dateModification", true);
 
                             synchroItem = new SynchronizationObject(this.timeDifference)
                             {
                                 CrmIdAsText = crmId,
-                                LastModifiedInCrmAsText = crmIdProperty != null ? crmIdProperty.Value : string.Empty,
+                                LastModifiedInCrmAsText = dateModifiedProperty != null ? dateModifiedProperty.Value : string.Empty,
                                 IsDeletedInCrm = false
                             };
 
@@ -595,12 +595,12 @@ namespace Torratia
                     {
                         if (synchroItem == null)
                         {
-                            UserProperty crmIdProperty = importingItem.UserProperties.Find("dateModification", true);
+                            UserProperty dateModifiedProperty = importingItem.UserProperties.Find("dateModification", true);
 
                             synchroItem = new SynchronizationObject(this.timeDifference)
                             {
                                 CrmIdAsText = crmId,
-                                LastModifiedInCrmAsText = crmIdProperty != null ? crmIdProperty.Value : string.Empty,
+                                LastModifiedInCrmAsText = dateModifiedProperty != null ? dateModifiedProperty.Value : string.Empty,
                                 IsDeletedInCrm = false
                             };
                         }
