@@ -52,7 +52,7 @@ namespace Torratia
 
             if (Properties.GUI.Default.rbMailfrom)
             {
-                _synchronizateFrom = (Properties.GUI.Default.dtPickerEmail.Date as DateTime?) ?? DateTime.MinValue;
+                _synchronizateFrom = Properties.GUI.Default.dtPickerEmail.Date;
             }
             else if (Properties.GUI.Default.rbMailBack)
             {
@@ -93,21 +93,21 @@ namespace Torratia
                 }
 
                 emailList = new List<MailItem>();
-                foreach (object eMailItem in selection)
+                foreach (object selectedItem in selection)
                 {
-                    if (eMailItem is MailItem)
+                    if (selectedItem is MailItem)
                     {
-                        MailItem eMailItem1 = eMailItem as MailItem;
+                        MailItem mailItem = selectedItem as MailItem;
                         if (Properties.Settings.Default.IsoEmailsStoreActive) // ISO9001 uses special email storage
                         {
-                            if (SingletonServiceCRM.Instance.GetEntry(Properties.Settings.Default.SugarSessionID, ModuleType.Emails.ToString(), eMailItem1.EntryID, new string[] { "id" }, null, false).entry_list.Length <= 0)
+                            if (SingletonServiceCRM.Instance.GetEntry(Properties.Settings.Default.SugarSessionID, ModuleType.Emails.ToString(), mailItem.EntryID, new string[] { "id" }, null, false).entry_list.Length <= 0)
                             {
-                                emailList.Add(eMailItem1);
+                                emailList.Add(mailItem);
                             }
                         }
                         else
                         {
-                            emailList.Add(eMailItem1);
+                            emailList.Add(mailItem);
                         }
                     }
                 }
@@ -285,8 +285,7 @@ namespace Torratia
 
                     if (email.Attachments.Count > 0)
                     {
-                        var att = email.Attachments.Cast<Attachment>().ToArray();
-                        ImportMailAttachmentToCrmNote(att, response.id);
+                        ImportMailAttachmentToCrmNote(email.Attachments.Cast<Attachment>().ToArray(), response.id);
                     }
 
                     if (email.ReceivedTime > receivedTimeOfLastSynchronizedEmail)
@@ -331,7 +330,7 @@ namespace Torratia
             var emailList = new List<MailItem>();
             foreach (var folderId in mailFolders)
             {
-                Folder folder = (Folder)ThisAddIn.application.Session.GetFolderFromID(folderId.Key) as Folder;
+                Folder folder = (Folder)ThisAddIn.application.Session.GetFolderFromID(folderId.Key);
                 if (folder != null)
                 {
                     var filter = String.Format("[ReceivedTime] > '{0}'", fromDateTime.ToString("g"));
@@ -377,7 +376,7 @@ namespace Torratia
                 try
                 {
                     nres = SingletonServiceCRM.Instance.GetEntryList(Properties.Settings.Default.SugarSessionID,
-                        ModuleType.Contacts.ToString(), queryContactIdsByEmailAdresses.ToString(), "", 0, nameValueList,
+                        ModuleType.Contacts.ToString(), queryContactIdsByEmailAdresses, "", 0, nameValueList,
                         linkArray, Int32.MaxValue, 0, false);
                 }
                 catch (Exception ex)
