@@ -78,13 +78,12 @@ namespace Torratia
             }
 
             string fileName = MakeValidFileName(mailItem.Subject) + ".msg";
-            string saveFilePath = Path.GetTempPath() + fileName;
             string saveAsFilePath = Path.GetTempPath() + fileName;
 
             try
             {
                 mailItem.SaveAs(saveAsFilePath);
-                outlookTask.Attachments.Add(saveFilePath, OlAttachmentType.olByValue, 1, fileName);
+                outlookTask.Attachments.Add(saveAsFilePath, OlAttachmentType.olByValue, 1, fileName);
             }
             catch (System.Exception ex)
             {
@@ -92,9 +91,9 @@ namespace Torratia
             }
             finally
             {
-                if (File.Exists(saveFilePath))
+                if (File.Exists(saveAsFilePath))
                 {
-                    File.Delete(saveFilePath);
+                    File.Delete(saveAsFilePath);
                 }
             }
 
@@ -182,8 +181,7 @@ namespace Torratia
 
             byte[] bufFile = File.ReadAllBytes(filePath);
             //base64
-            string str = Convert.ToBase64String(bufFile);
-            attachment.file = str;
+            attachment.file = Convert.ToBase64String(bufFile);
 
             Log.Debug(string.Format("Importing attachment name: {0}\nsize: {1} bytes", filePath, bufFile.Length));
             new_set_entry_result setEntryResultAttachment = SingletonServiceCRM.Instance.SetNoteAttachment(Properties.Settings.Default.SugarSessionID, attachment);
@@ -275,16 +273,16 @@ namespace Torratia
             DateTime from = DateTime.MinValue;
             DateTime to = DateTime.MinValue;
 
-            var t1from = task.UserProperties.Find("CUSTFROM", true);
-            if(t1from != null && t1from.Value != null)
+            var fromProperty = task.UserProperties.Find("CUSTFROM", true);
+            if(fromProperty != null && fromProperty.Value != null)
             {
-                from = t1from.Value;
+                from = fromProperty.Value;
             }
 
-            var t1to = task.UserProperties.Find("CUSTTO", true);
-            if (t1to != null && t1to.Value != null)
+            var toProperty = task.UserProperties.Find("CUSTTO", true);
+            if (toProperty != null && toProperty.Value != null)
             {
-                to = t1to.Value;
+                to = toProperty.Value;
             }
 
             DateTime start = task.StartDate;
@@ -344,7 +342,7 @@ namespace Torratia
             {
                 if (Item is Microsoft.Office.Interop.Outlook.TaskItem)
                 {
-                    TaskItem oLdItem = (TaskItem)Item;
+                    TaskItem task = (TaskItem)Item;
                     if (MoveTo == null || !MoveTo.EntryID.Equals(Properties.Settings.Default.OLtasksEntryID))
                     {
                         string path = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\RENROLIA";
@@ -355,7 +353,7 @@ namespace Torratia
                         }
 
                         string crmTaskId = string.Empty;
-                        UserProperty userProp = oLdItem.UserProperties.Find("CRMID", true);
+                        UserProperty userProp = task.UserProperties.Find("CRMID", true);
                         if (userProp != null)
                         {
                             crmTaskId = userProp.Value;
@@ -363,7 +361,7 @@ namespace Torratia
 
                         using (StreamWriter sw = File.AppendText(Path.Combine(path, "dt.data")))
                         {
-                            sw.WriteLine($"{crmTaskId};{oLdItem.EntryID};{oLdItem.Subject};{oLdItem.StartDate.ToShortDateString()}");
+                            sw.WriteLine($"{crmTaskId};{task.EntryID};{task.Subject};{task.StartDate.ToShortDateString()}");
                         }
 
                     }
