@@ -442,7 +442,7 @@ namespace Torratia
             foreach (Microsoft.Office.Interop.Outlook.Recipient recipient in mailItem.Recipients)
             {
                 Microsoft.Office.Interop.Outlook.PropertyAccessor recipientPA = recipient.PropertyAccessor;
-                var smtpAddress = (string)recipientPA.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x39FE001E").ToString();
+                var smtpAddress = recipientPA.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x39FE001E").ToString();
                 if (!string.IsNullOrEmpty(smtpAddress))
                 {
                     mailRecipientsAddresses.Add(smtpAddress.ToUpper());
@@ -812,7 +812,7 @@ namespace Torratia
                 foreach (Microsoft.Office.Interop.Outlook.Recipient recipient in mailItem.Recipients)
                 {
                     Microsoft.Office.Interop.Outlook.PropertyAccessor recipientPA = recipient.PropertyAccessor;
-                    var smtpAddress = (string)recipientPA.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x39FE001E").ToString();
+                    var smtpAddress = recipientPA.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x39FE001E").ToString();
                     if (!string.IsNullOrEmpty(smtpAddress))
                     {
                         mailRecipientsAddresses.Add(smtpAddress.ToUpper());
@@ -1273,7 +1273,7 @@ namespace Torratia
                 caseIndex = 4;
                 cases = cbBind.GetItemChecked(caseIndex);
                 contIndex = 1;
-                contacts = cbBind.GetItemChecked(1);//contacts
+                contacts = cbBind.GetItemChecked(contIndex);
             }
 
             if (opportunities)
@@ -1335,11 +1335,9 @@ namespace Torratia
                     if (SingletonServiceCRM.Instance.Connect())
                     {
                         string moduleNameTrimmed = moduleName.TrimEnd(new char[] { 's' }).ToLower();
-                        var nameFields = SingletonServiceCRM.Instance.GetModuleFields(Torratia.Properties.Settings.Default.SugarSessionID, moduleName, new string[] { })
+                        attributeName = SingletonServiceCRM.Instance.GetModuleFields(Torratia.Properties.Settings.Default.SugarSessionID, moduleName, new string[] { })
                             .module_fields.Where(x => x.name.Equals("name") || x.name.Equals(moduleNameTrimmed + "_name"))
                             .Select(x => x.name).OrderByDescending(x => x.Contains(moduleNameTrimmed)).FirstOrDefault();
-
-                        attributeName = nameFields;
                     }
                 }
                 catch (Exception ex)
