@@ -1389,10 +1389,10 @@ namespace Torratia
             }
 
             string sModule = module.ToString();
-            get_entry_result_version2 relContactRes;
+            get_entry_result_version2 relatedRecords;
             try
             {
-                relContactRes = SingletonServiceCRM.Instance.GetRelationships(
+                relatedRecords = SingletonServiceCRM.Instance.GetRelationships(
                     Torratia.Properties.Settings.Default.SugarSessionID, ModuleType.Accounts.ToString(), accountID,
                     sModule.ToLower(), "", selectFields, null, 0, "");
             }
@@ -1402,23 +1402,23 @@ namespace Torratia
                 return;
             }
 
-            if (relContactRes.entry_list != null && relContactRes.entry_list.Length != 0)
+            if (relatedRecords.entry_list != null && relatedRecords.entry_list.Length != 0)
             {
-                for (int i = 0; i < relContactRes.entry_list.Length; i++)
+                for (int i = 0; i < relatedRecords.entry_list.Length; i++)
                 {
                     string recordName = "";
                     string recordId = string.Empty;
-                    for (int j = 0; j < relContactRes.entry_list[i].name_value_list.Length; j++)
+                    for (int j = 0; j < relatedRecords.entry_list[i].name_value_list.Length; j++)
                     {
-                        if (relContactRes.entry_list[i].name_value_list[j].name.Equals("id"))
+                        if (relatedRecords.entry_list[i].name_value_list[j].name.Equals("id"))
                         {
-                            if (relationTree.Nodes.ContainsKey(sModule) && relationTree.Nodes[sModule].Nodes.ContainsKey(relContactRes.entry_list[i].name_value_list[j].value))
+                            if (relationTree.Nodes.ContainsKey(sModule) && relationTree.Nodes[sModule].Nodes.ContainsKey(relatedRecords.entry_list[i].name_value_list[j].value))
                             {
                                 break;
                             }
-                            recordId = relContactRes.entry_list[i].name_value_list[j].value;
+                            recordId = relatedRecords.entry_list[i].name_value_list[j].value;
                         }
-                        else if (relContactRes.entry_list[i].name_value_list[j].name.Equals("name"))
+                        else if (relatedRecords.entry_list[i].name_value_list[j].name.Equals("name"))
                         {
                             if (!relationTree.Nodes.ContainsKey(sModule))
                             {
@@ -1427,16 +1427,16 @@ namespace Torratia
                                 relationTree.Nodes[sModule].HideCheckBox();
                             }
 
-                            relationTree.Nodes[sModule].Nodes.Add(recordId, string.Format("{0} - {1}", relContactRes.entry_list[i].name_value_list[j].value, accountName),
+                            relationTree.Nodes[sModule].Nodes.Add(recordId, string.Format("{0} - {1}", relatedRecords.entry_list[i].name_value_list[j].value, accountName),
                                 imgIndex, imgIndex);
                         }
-                        else if (relContactRes.entry_list[i].name_value_list[j].name.Equals("first_name"))
+                        else if (relatedRecords.entry_list[i].name_value_list[j].name.Equals("first_name"))
                         {
-                            recordName = relContactRes.entry_list[i].name_value_list[j].value + recordName;
+                            recordName = relatedRecords.entry_list[i].name_value_list[j].value + recordName;
                         }
-                        else if (relContactRes.entry_list[i].name_value_list[j].name.Equals("last_name"))
+                        else if (relatedRecords.entry_list[i].name_value_list[j].name.Equals("last_name"))
                         {
-                            recordName += " " + relContactRes.entry_list[i].name_value_list[j].value;
+                            recordName += " " + relatedRecords.entry_list[i].name_value_list[j].value;
                         }
                     }
 
