@@ -88,7 +88,7 @@ namespace Torratia
         /// <summary>
         /// Vyhledá kontakty podle zadaného jména a příjmení.
         /// </summary>
-        private void button1_Click(object sender, EventArgs e)
+        private void btnSearchContacts_Click(object sender, EventArgs e)
         {
             string name = String.Empty;
             string surname = String.Empty;
@@ -191,11 +191,11 @@ namespace Torratia
                     ContactDetails oContactDetail = new ContactDetails();
 
                     // Naplň detail kontaktu daty vráceného kontaktu z CRM
-                    System.Type objContactDetail = oContactDetail.GetType();
+                    System.Type contactDetailType = oContactDetail.GetType();
 
                     for (int nameValue = 0; nameValue < resultEntryList.entry_list[iEntryList].name_value_list.Length; nameValue++)
                     {
-                        PropertyInfo info = objContactDetail.GetProperty(resultEntryList.entry_list[iEntryList].name_value_list[nameValue].name);
+                        PropertyInfo info = contactDetailType.GetProperty(resultEntryList.entry_list[iEntryList].name_value_list[nameValue].name);
                         if (info != null) // existuje vlastnost odpovídající attr tagu vráceného kontaktu
                         {
                             info.SetValue(oContactDetail, resultEntryList.entry_list[iEntryList].name_value_list[nameValue].value, null);
@@ -474,7 +474,7 @@ namespace Torratia
             this.btnSearchContacts.TabIndex = 96;
             this.btnSearchContacts.Text = "hledat";
             this.btnSearchContacts.UseVisualStyleBackColor = true;
-            this.btnSearchContacts.Click += new System.EventHandler(this.button1_Click);
+            this.btnSearchContacts.Click += new System.EventHandler(this.btnSearchContacts_Click);
             // 
             // pictureBox1
             // 

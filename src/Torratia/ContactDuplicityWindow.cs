@@ -24,7 +24,7 @@ namespace Torratia
         }
 
 
-        private void button1_Click(object sender, EventArgs e)
+        private void btnDupOk_Click(object sender, EventArgs e)
         {
             ReturnValue = new List<int>();
             foreach (var i in this.checkedListBox1.CheckedIndices)
@@ -104,7 +104,7 @@ namespace Torratia
             this.btnDupOk.TabIndex = 1;
             this.btnDupOk.Text = "button1";
             this.btnDupOk.UseVisualStyleBackColor = true;
-            this.btnDupOk.Click += new System.EventHandler(this.button1_Click);
+            this.btnDupOk.Click += new System.EventHandler(this.btnDupOk_Click);
             // 
             // checkedListBox1
             // 
