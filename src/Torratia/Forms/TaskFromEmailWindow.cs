@@ -220,8 +220,8 @@ namespace Torratia.Forms
             taskDetail.Subject = txtSubject.Text;
             taskDetail.Description = txtDescription.Text;
             taskDetail.Body = _mailItem.Body;
-            taskDetail.Status = GetMailStatus();
-            taskDetail.Importance = GetMailPriority();
+            taskDetail.Status = GetTaskStatus();
+            taskDetail.Importance = GetTaskPriority();
             taskDetail.DueDate = dtpDueDate.Value;
             taskDetail.StartDate = dtpStartDate.Value;
             if (_relatedToItem != null)
@@ -289,7 +289,7 @@ namespace Torratia.Forms
             return taskParams;
         }
 
-        private Outlook.OlImportance GetMailPriority()
+        private Outlook.OlImportance GetTaskPriority()
         {
             if (cbPriority.SelectedIndex == 0)
             {
@@ -307,7 +307,7 @@ namespace Torratia.Forms
             return Outlook.OlImportance.olImportanceNormal;
         }
 
-        private Outlook.OlTaskStatus GetMailStatus()
+        private Outlook.OlTaskStatus GetTaskStatus()
         {
             if (cbState.SelectedIndex == 0)
             {
