@@ -46,8 +46,8 @@ namespace Torratia.CustomControl
         {
             if (parentView.Nodes.ContainsKey(name))
             {
-                string[] temp = name.Split(new[] { '.' }, 2);
-                string prefix = temp[0], prefixNumberStr = string.Empty, extension = temp.Length > 1 ? "." + temp[1] : string.Empty;
+                string[] nameParts = name.Split(new[] { '.' }, 2);
+                string prefix = nameParts[0], prefixNumberStr = string.Empty, extension = nameParts.Length > 1 ? "." + nameParts[1] : string.Empty;
                 int prefixNumber = 0;
 
                 // Find the number if exists
@@ -83,7 +83,7 @@ namespace Torratia.CustomControl
 
             if (TreeView != null)
             {
-                comboBoxWidth = (int)Math.Floor( (double)(TreeView.Bounds.Width / 2.2) );                
+                comboBoxWidth = (int)Math.Floor( TreeView.Bounds.Width / 2.2 );                
 
                 TreeView.Controls.Add(_comboBox);
                 _comboBox.SetBounds(TreeView.Bounds.Width - comboBoxWidth - 4, Bounds.Y, comboBoxWidth, Bounds.Height);
