@@ -1247,7 +1247,7 @@ namespace Torratia
                 }
                 catch (Exception ex)
                 {
-                    Log.Error(string.Format("Error by saving meeting to CRM"), ex);
+                    Log.Error("Error by saving meeting to CRM", ex);
                     throw ex;
                 }
 

@@ -462,7 +462,7 @@ namespace Torratia
                     }
                     catch (Exception e)
                     {
-                        Log.Error(String.Format("Error by synchronization selected emails."), e);
+                        Log.Error("Error by synchronization selected emails.", e);
                         throw e;
                     }
                     finally
@@ -477,7 +477,7 @@ namespace Torratia
             }
             catch (Exception e)
             {
-                Log.Error(String.Format("Error by synchronizing selected emails."), e);
+                Log.Error("Error by synchronizing selected emails.", e);
                 throw e;
             }
             finally
