@@ -442,7 +442,7 @@ namespace Torratia
             foreach (Microsoft.Office.Interop.Outlook.Recipient recipient in mailItem.Recipients)
             {
                 Microsoft.Office.Interop.Outlook.PropertyAccessor recipientPA = recipient.PropertyAccessor;
-                var smtpAddress = recipientPA.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x39FE001E").ToString();
+                var smtpAddress = recipientPA.GetProperty(Helper.PR_SMTP_ADDRESS).ToString();
                 if (!string.IsNullOrEmpty(smtpAddress))
                 {
                     mailRecipientsAddresses.Add(smtpAddress.ToUpper());
@@ -812,7 +812,7 @@ namespace Torratia
                 foreach (Microsoft.Office.Interop.Outlook.Recipient recipient in mailItem.Recipients)
                 {
                     Microsoft.Office.Interop.Outlook.PropertyAccessor recipientPA = recipient.PropertyAccessor;
-                    var smtpAddress = recipientPA.GetProperty("http://schemas.microsoft.com/mapi/proptag/0x39FE001E").ToString();
+                    var smtpAddress = recipientPA.GetProperty(Helper.PR_SMTP_ADDRESS).ToString();
                     if (!string.IsNullOrEmpty(smtpAddress))
                     {
                         mailRecipientsAddresses.Add(smtpAddress.ToUpper());

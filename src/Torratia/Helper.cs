@@ -21,7 +21,7 @@ namespace Torratia
     {
         private static readonly ILog Log = LogManager.GetLogger(typeof(Helper));
 
-        private const string PR_SMTP_ADDRESS = "http://schemas.microsoft.com/mapi/proptag/0x39FE001E";
+        internal const string PR_SMTP_ADDRESS = "http://schemas.microsoft.com/mapi/proptag/0x39FE001E";
 
         private static readonly Dictionary<EntityType, string> EntityTypeTextKeys = new Dictionary<EntityType, string>
         {
