@@ -9,8 +9,11 @@ namespace Torratia.Properties
     {
         public override void Save()
         {
-            SettingsSave.MarkLoadedValuesDirty(this);
-            base.Save();
+            lock (SettingsSave.SyncObj)
+            {
+                SettingsSave.MarkLoadedValuesDirty(this);
+                base.Save();
+            }
         }
     }
 
@@ -18,13 +21,19 @@ namespace Torratia.Properties
     {
         public override void Save()
         {
-            SettingsSave.MarkLoadedValuesDirty(this);
-            base.Save();
+            lock (SettingsSave.SyncObj)
+            {
+                SettingsSave.MarkLoadedValuesDirty(this);
+                base.Save();
+            }
         }
     }
 
     internal static class SettingsSave
     {
+        // Settings and GUI write the same user.config: one save at a time, from whichever thread.
+        public static readonly object SyncObj = new object();
+
         public static void MarkLoadedValuesDirty(global::System.Configuration.ApplicationSettingsBase settings)
         {
             foreach (global::System.Configuration.SettingsProperty property in settings.Properties)

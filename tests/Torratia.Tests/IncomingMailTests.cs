@@ -49,17 +49,23 @@ namespace Torratia.Tests
         public void AMailArrivingInAConversationArchivedBeforeIsImportedWithTheConversationsRelations()
         {
             ArchivedConversation("Delivery date", "Jana Nováková", "jana.novakova@globex.example.com");
+            ArchivedConversation("Price list", "John Smith", "john.smith@acme.example.com");
             OutlookMailItem reply = MailSamples.Received(fixture, "RE: Delivery date", "Jana Nováková", "jana.novakova@globex.example.com");
             ((OutlookAttachments)reply.Attachments).AddContent("delivery-note.pdf", Encoding.UTF8.GetBytes("%PDF note"));
+            // A second reply, of another conversation, arriving together with the first: each runs on its own thread.
+            OutlookMailItem secondReply = MailSamples.Received(fixture, "RE: Price list", "John Smith", "john.smith@acme.example.com");
             // What the start does when the connection was tested (Settings.TestConnection): ItemAdd of the mail folders → IncomingMail.
             typeof(ThisAddIn).GetMethod("InitializeEmailEvents", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(fixture.AddIn, null);
             string[] notes = null;
             try
             {
                 reply.Save();
-                Assert.True(SpinWait.SpinUntil(() => reply.UserProperties.Find("CRMID") != null, 20000));
+                secondReply.Save();
+                Assert.True(SpinWait.SpinUntil(() => reply.UserProperties.Find("CRMID") != null && secondReply.UserProperties.Find("CRMID") != null, 20000));
                 string id = (string)reply.UserProperties.Find("CRMID").Value;
-                SpinWait.SpinUntil(() => (notes = MailSamples.Related("Emails", id, "notes", "name", connect: false)).Length > 0, 20000);
+                string secondId = (string)secondReply.UserProperties.Find("CRMID").Value;
+                SpinWait.SpinUntil(() => (notes = MailSamples.Related("Emails", id, "notes", "name", connect: false)).Length > 0
+                    && MailSamples.Related("Emails", secondId, "cases", "id", connect: false).Length > 0, 20000);
             }
             finally
             {
@@ -77,6 +83,8 @@ namespace Torratia.Tests
             Assert.Equal("RE: Delivery date", MailSamples.Crm("Emails", "emails.id = '" + replyId + "'", "name").Single().name_value_list[0].value);
             Assert.Equal(new[] { Case }, MailSamples.Related("Emails", replyId, "cases", "id"));
             Assert.Equal(new[] { JanaNovakova }, MailSamples.Related("Emails", replyId, "contacts", "id"));
+            string secondReplyId = (string)secondReply.UserProperties.Find("CRMID").Value;
+            Assert.Equal("RE: Price list", MailSamples.Crm("Emails", "emails.id = '" + secondReplyId + "'", "name").Single().name_value_list[0].value);
         }
 
         [Fact]
